@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+
+public class UIFrmTips : MonoBehaviour {
+
+	private static UIFrmTips self = null;
+
+	public static UIFrmTips Self
+	{
+		get
+		{
+			return self;
+		}
+	}
+
+	private UILabel lbTip;
+	
+	void Start()
+	{
+		if(UIFrmTips.self == null)
+			UIFrmTips.self = this;
+		
+		lbTip = this.gameObject.transform.FindChild("lbTip").GetComponent<UILabel>();
+		
+		HideTip();
+	}
+	
+	public void ShowTip(int type,float time)
+	{
+		this.gameObject.SetActiveRecursively(true);
+        if (type == 1)
+        {
+            lbTip.text = GameString.cnString.Tp_paidui;
+        }
+		else if(type == 2)
+		{
+            if (lbTip == null)
+                Debug.Log("meizd label");
+            if (GameString.cnString.Tp_likai == null)
+                Debug.Log("meizd Tp_likai");
+			lbTip.text = GameString.cnString.Tp_likai;
+		}
+		else if(type == 3)
+		{
+			lbTip.text = GameString.cnString.Tp_wait;
+		}
+		
+		if (type == 4)
+		{
+			lbTip.text = GameString.cnString.gametip_exitDesk;
+		}
+		if(time > 0)
+			StartCoroutine(Hide(time));
+	}
+	
+	
+	private IEnumerator Hide(float tm)
+	{
+		yield return new WaitForSeconds(tm);
+		HideTip();
+	}
+	
+	public void HideTip()
+	{
+		this.gameObject.SetActiveRecursively(false);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIFrmButtom : UIWindows
+{
+	public UIFrmButtom()
+	{
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+public static class GameInfo
+{
+    public static long DiBaoMoney = 0;
+}

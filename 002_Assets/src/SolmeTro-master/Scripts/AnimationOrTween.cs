@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	public enum Trigger
+	{
+		OnClick,
+		OnHover,
+		OnPress,
+		OnHoverTrue,
+		OnHoverFalse,
+		OnPressTrue,
+		OnPressFalse,
+	}
+	
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1,
+	}
+	
+	public enum EnableCondition
+	{
+		DoNothing = 0,
+		EnableThenPlay = 1,
+	}
+
+	public enum DisableCondition
+	{
+		DoNotDisable = 0,
+		DisableAfterForward = 1,
+		DisableAfterReverse = -1,
+	}
+}
