@@ -14,7 +14,6 @@ public delegate void Event_Chat(int type,int type2 ,int siteIndex,int frmId, str
 
 public delegate void Event_Function();
 public delegate void DownLoadCallBack(UnityEngine.WWW www);
-public delegate void AwardCallBack(int result);
 
 
 public delegate void Event_ConnectResult(bool connected,int type);

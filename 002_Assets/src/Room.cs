@@ -128,7 +128,7 @@ public static class Room
         {
             long ti = tnum / 1000;
             coinstr += ti + ConstString.coinScale[3];
-            tnum -= ti * 10000;
+            tnum -= ti * 1000;
         }
         if (tnum > 0)
         {

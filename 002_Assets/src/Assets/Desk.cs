@@ -464,7 +464,7 @@ public static class Desk
     {
         if (event_DeskPlayerChangeInfo != null)
         {
-            event_DeskPlayerChangeInfo(p, (DeskPlayerChangeType)type);
+            event_DeskPlayerChangeInfo(p, (int)(DeskPlayerChangeType)type);
         }
     }
 
@@ -479,7 +479,7 @@ public static class Desk
                 Players[i].Enable = true;
                 if (event_DeskPlayerChangeInfo != null)
                 {
-                    event_DeskPlayerChangeInfo(Players[i], DeskPlayerChangeType.PlayerSitDown);
+                    event_DeskPlayerChangeInfo(Players[i], (int)DeskPlayerChangeType.PlayerSitDown);
                 }
             }
             if (!siteEnable[i] && Players[i].Enable)
@@ -487,7 +487,7 @@ public static class Desk
                 isChange = true;
                 if (event_DeskPlayerChangeInfo != null)
                 {
-                    event_DeskPlayerChangeInfo(Players[i], DeskPlayerChangeType.PlayerStandUp);
+                    event_DeskPlayerChangeInfo(Players[i], (int)DeskPlayerChangeType.PlayerStandUp);
                 }
                 Players[i].Enable = false;
             }

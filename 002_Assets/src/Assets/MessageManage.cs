@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Net.Sockets;
+using ClientSocket;
 public static class MessageManage
 {
 

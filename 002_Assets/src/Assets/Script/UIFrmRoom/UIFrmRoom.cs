@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ConstString;
+using static ConstString;
 
 public class UIFrmRoom : UIWindows
 {

@@ -97,6 +97,10 @@ public class UIWindows:MonoBehaviour
 	}
 	
 	
+	public void SetVisible() { SetVisible(true,true); }
+	public void SetVisible(bool Show) { SetVisible(Show,Show); }
+	public static void SetWindowsVisible(string windowsName) { SetWindowsVisible(windowsName,true); }
+	
 	public static void SetWindowsVisible(string windowsName,bool Show)
 	{
 		if(ListWindows.ContainsKey(windowsName) && ListWindows[windowsName]!=null)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ConstString;
+using static ConstString;
 /*****************************[300系列比赛积分']*****************************/
 public class UIFrmMatchTips2 : UIWindows
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ConstString;
+using static ConstString;
 using System.Collections.Generic;
 /// <summary>
 /// 登录奖励

@@ -1,22 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-//牌的类型
-public enum PaiType
-{
-    PAIX_NULL,//空
-    PAIX_SANP, //三披两幅
-    PAIX_YID,//一对
-    PAIX_LIANGD,//两对
-    PAIX_SANT,//三同三幅
-    PAIX_SUNZ,//顺子
-    PAIX_TONGH,//同花
-    PAIX_HUL,//葫芦
-    PAIX_SHIT,//十同
-    PAIX_TONGHS,//同花顺
-    PAIX_WUX,//五小对
-    PAIX_NUM
-};
 
 
 public class NoopChuPai : MonoBehaviour
