@@ -2,12 +2,22 @@
 using System;
 using System.Threading;
 
-static class Program
+public static class Program
 {
-    static void Main()
+    static bool started;
+
+    // also called by the tests, which run the servers in their own process
+    public static void Start()
     {
+        if (started) return;
+        started = true;
         Conn.Listen(GameConn.Port, s => new GameConn(s));
         Conn.Listen(LoginConn.Port, s => new LoginConn(s));
+    }
+
+    static void Main()
+    {
+        Start();
         Console.WriteLine("login server 127.0.0.1:" + LoginConn.Port + ", game server 127.0.0.1:" + GameConn.Port);
         Thread.Sleep(Timeout.Infinite);
     }

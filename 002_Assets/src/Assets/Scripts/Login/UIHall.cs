@@ -23,6 +23,12 @@ public class UIHall : MonoBehaviour
         MessageLogic.event_DecodeMsg_2_10 += new Event_DecodeMsg_2_10(MessageLogic_event_DecodeMsg_2_10);
     }
 
+    //大厅从登录窗口开始
+    void Start()
+    {
+        UIWindows.SetWindowsVisible("Login", true);
+    }
+
     void MessageLogic_event_LoginGame(int ret, Player p)
     {
         if (ret == 1)
