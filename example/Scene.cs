@@ -2,7 +2,7 @@
 // and the inspector fields the scripts cannot run without.
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
     public static GameObject Hall;
 
@@ -14,10 +14,10 @@ public static class Scene
         new GameObject("Progress").AddComponent<UIFrmProgress>();
         new GameObject("MsgBox").AddComponent<HallMsgBox>();
         Window<UIFrmLogin>("Login", true);
-        Window<UIFrmReg>("Regeist", true);
-        Window<UIFrmRoom>("roomList", true);
+        Reg(Window<UIFrmReg>("Regeist", true));
+        Rooms(Window<UIFrmRoom>("roomList", true));
         Window<UIFrmMatch>("matchListRoot", true);
-        Window<UIFrmSafeBox>("SafeBox", true);
+        SafeBox(Window<UIFrmSafeBox>("SafeBox", true));
         Window<UIFrmInputMoney>("InputMoney", true);
         Window<UIFrmGameRule>("GameRule", true);
         Window<UIFrmPlayerInfo>("PlayerInfo", true);
@@ -26,13 +26,12 @@ public static class Scene
         Window<windowsRight>("windowsRight", false);
         Window<UIFrmButtom>("Buttom", false);
         Window<UIFrmButtomRight>("ButtomRight", false);
-        Window<UIFrmFindDesk>("FindDesk", false);
-        Window<UIFrmCreateDesk>("CreateDesk", false);
-        Window<UIFrmDeskTips>("DeskTips", false);
-        Window<UIFrmGameSet>("GameSet", false);
+        Settings(Window<UIFrmGameSet>("GameSet", true));
         Window<UIFrmChat>("Chat", false);
         Window<UIFrmChatBtns>("ChatBtns", false);
         Window<UIRollText>("RollText", false);
+        DeskObjects();
+        Teach();
     }
 
     // a window: its object, its script and, for the hall's main windows, the shared parent that makes them exclusive

@@ -16,7 +16,10 @@ public class Pk : MonoBehaviour
 	//牌值 低5位点数, 5-8位花色
 	public int RealVal {
 		get { return realVal; }
-		set { realVal = value; }
+		set {
+			realVal = value;
+			transform.FindChild("face").GetComponent<UILabel>().text = "♦♣?♥???♠"[Huase - 1] + "??23456789XJQKA"[Paival].ToString().Replace("X", "10");   //牌面
+		}
 	}
 
 	//点数 2..14, 15当2

@@ -103,10 +103,10 @@ public class Regest
 
                 }
             }
-            if (callBack != null)
-            {
-                callBack.Invoke(reg_type,Result);
-            }
+        }
+        if (callBack != null)
+        {
+            callBack.Invoke(reg_type,Result);
         }
     }
     public static IEnumerator IEcheck_user_is_Exist(Reg_Type reg_type,MonoBehaviour monBhv,string userid,int sp, RegistResult callBack)
@@ -242,7 +242,7 @@ public class Regest
         yield return www;
         try
         {
-            string ret = www.text.Trim();
+            if (www.text.Trim() != "0") result = -1;
         }
         catch (System.Exception)
         {

@@ -43,6 +43,14 @@ static class Accounts
         return a;
     }
 
+    public static bool NickUsed(string nick)
+    {
+        foreach (Account a in byId.Values)
+            if (a.Nick == nick)
+                return true;
+        return false;
+    }
+
     public static bool IsGuestId(string userid)
     {
         return Regex.IsMatch(userid, "^test[0-9]+$");

@@ -19,13 +19,32 @@ partial class GameConn : Conn
         {
             case 2001: Enter(m); break;
             case 100001: KeepLive(m); break;
+            case 2003: ScreenOpt(m); break;
+            case 2010: RoomList(m); break;
+            case 2011: EnterRoom(m); break;
+            case 2012: RoomDesc(m); break;
+            case 2013: FindDesk(m); break;
+            case 2030: Relief(m); break;
+            case 3001: Sit(m); break;
+            case 3003: DeskAsk(m); break;
+            case 3005: PlayerInfo(m); break;
+            case 2031: SafeBox(m); break;
+            case 4001: Ready(m); break;
+            case 4010: Dealt(m); break;
+            case 4021: Submit(m); break;
+            case 4040: ZnkaigAsk(m); break;
+            case 4041: ZnkaigOpen(m); break;
+            case 4100: BackHall(m); break;
         }
     }
 
     protected override void Closed()
     {
         if (Acc != null && Acc.Game == this)
+        {
+            LeaveRoom();
             Acc.Game = null;
+        }
     }
 
     // 2/2: 同一账号在别处登录, 通知后断开
@@ -78,6 +97,7 @@ partial class GameConn : Conn
         r.WriteDate(a.RoomIndex);   // >0: 断线重连
         r.WriteDate(a.ScreenOpt);
         Send(r);
+        Resume();
     }
 
     // 100/1: 回 客户端的计数, 服务器时钟(unix秒, 比赛时间和网页签名用同一时钟)

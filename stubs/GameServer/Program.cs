@@ -13,6 +13,7 @@ public static class Program
         started = true;
         Conn.Listen(GameConn.Port, s => new GameConn(s));
         Conn.Listen(LoginConn.Port, s => new LoginConn(s));
+        Web.Start();
     }
 
     static void Main()

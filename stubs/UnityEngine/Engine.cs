@@ -146,9 +146,13 @@ namespace UnityEngine
 			}
 			GameObject go = w.Length > 1 ? Find(w[1]) : null;
 			if (go == null || !go.activeInHierarchy) { output.WriteLine(w.Length > 1 ? w[1] + " is not on the screen" : "which object?"); return; }
+			if (cmd == "click" || cmd == "type") UICamera.selectedObject = go;   // NGUI: a press selects (an input takes the keys)
 			switch (cmd)
 			{
-				case "click": go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+				case "click":   // NGUI's camera does not hit a disabled collider
+					if (Array.Exists(go.GetComponents<Collider>(), c => !c.enabled)) output.WriteLine(w[1] + " is disabled");
+					else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					break;
 				case "submit": go.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver); break;
 				case "type": Need<UIInput>(go, output, i => i.text = arg); break;
 				case "select": Need<UIPopupList>(go, output, p => p.selection = arg); break;

@@ -18,6 +18,9 @@ public class Now_Teach : MonoBehaviour {
         if (teach == null)
         { teach = this; }
         MessageLogic.event_LoginGame +=new Event_LoginGame(MessageLogic_event_LoginGame);
+        UIEventListener.Get(transform.FindChild("btnNext").gameObject).onClick = o => nextpage_click();
+        UIEventListener.Get(transform.FindChild("btnLast").gameObject).onClick = o => lastpage_click();
+        UIEventListener.Get(transform.FindChild("btnLogin").gameObject).onClick = o => GameLongin_click();
         Hide();
 	    
 	}

@@ -12,6 +12,8 @@ public class NoopPaizu : MonoBehaviour {
 
     public bool Visible { set { ShowHide(value); } }
 
+    void Start() { UIEventListener.Get(gameObject).onClick = delegate { NoopPaizu_click(); }; }
+
     void ShowHide(bool isshow)
     {
         back.enabled = isshow;

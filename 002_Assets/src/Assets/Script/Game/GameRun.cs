@@ -51,6 +51,7 @@ public class GameRun : MonoBehaviour
 
         MessageLogic.event_Desk                 += MessageLogic_event_Desk;
         MessageLogic.event_DeskPlayerChangeInfo += MessageLogic_event_DeskPlayerChangeInfo;
+        MessageLogic.event_ChangeDeskColor      += MessageLogic_event_ChangeDeskColor;
     }
 
     private void MessageLogic_event_DecodeMsg_2_11(int ret, int opt, CurrRoomInfo roomInfo, string desc)
@@ -191,6 +192,7 @@ public class GameRun : MonoBehaviour
         UIChuapai.Solf.init();
 
         playerHandpai.SetMyPaiValue(mypaival);
+        NoopChuPai.solf.Init();
         NoopChuPai.solf.SetMypai(mypaival);
         HandpaiFX.solf.FenX_mypai();
         foreach (Playsate t in playsate)

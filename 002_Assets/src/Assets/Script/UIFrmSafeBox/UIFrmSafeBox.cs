@@ -40,6 +40,8 @@ public class UIFrmSafeBox : UIWindows
             for (int i = 0;i < Checkbox.Length;i ++)
             {
 			    Checkbox[i] = base.transform.FindChild("checkBox" + (i + 1).ToString()).GetComponent<BoxCollider>();
+			    Checkbox[i].GetComponent<UICheckbox>().eventReceiver = gameObject;
+			    Checkbox[i].GetComponent<UICheckbox>().functionName = "Checkbox" + (i + 1).ToString() + "OnCheck";
             }
 		    GameObject btnClose = base.transform.FindChild("btn_close").gameObject;
 		    UIEventListener lister = UIEventListener.Get(btnClose);

@@ -44,6 +44,15 @@ public class UIbuttopt : MonoBehaviour {
         {
             uibuutt = this;
         }
+        UIEventListener.Get(butt[0].gameObject).onClick = delegate { yid_click(); };
+        UIEventListener.Get(butt[1].gameObject).onClick = delegate { liangd_click(); };
+        UIEventListener.Get(butt[2].gameObject).onClick = delegate { sant_click(); };
+        UIEventListener.Get(butt[3].gameObject).onClick = delegate { sunz_click(); };
+        UIEventListener.Get(butt[4].gameObject).onClick = delegate { tongh_click(); };
+        UIEventListener.Get(butt[5].gameObject).onClick = delegate { hul_click(); };
+        UIEventListener.Get(butt[6].gameObject).onClick = delegate { sit_click(); };
+        UIEventListener.Get(butt[7].gameObject).onClick = delegate { tonghs_click(); };
+        UIEventListener.Get(butt[8].gameObject).onClick = delegate { wux_click(); };
         Hide();
 	
 	}

@@ -130,8 +130,7 @@ public class UIFrmRegHead : MonoBehaviour
         if (IsQuery)
             return;
         IsQuery = true;
-        head++;
-        StartSetSexAndHead(m_userid, m_sp, sex, head, m_nick, m_pwd);
+        StartSetSexAndHead(m_userid, m_sp, sex, head + 1, m_nick, m_pwd);
     }
 
     void StartSetSexAndHead(string userid, int sp, int sex, int head, string nick, string pwd)
@@ -144,7 +143,7 @@ public class UIFrmRegHead : MonoBehaviour
         {
             MessageLogic.Login_server_sp(m_userid, m_pwd, m_nick, m_sp);
             UIWindows.SetWindowsVisible("Regeist", false);
-            IsQuery = false;
         }
+        IsQuery = false;
     }
 }

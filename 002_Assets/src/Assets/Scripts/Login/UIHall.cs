@@ -41,7 +41,8 @@ public class UIHall : MonoBehaviour
     void MessageLogic_event_DecodeMsg_2_10(List<RoomType> room)
     {
         UIFrmRoom.InitRoomList(room, Desk.Players[0]);
-        UIWindows.SetWindowsVisible("roomList", true);
+        if (!Desk.IsInDesk())   //断线重连回到桌上时不盖住桌子
+            UIWindows.SetWindowsVisible("roomList", true);
     }
 
     public static void SetBackgroundVisible(bool boo)

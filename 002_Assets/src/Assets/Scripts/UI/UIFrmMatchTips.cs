@@ -298,6 +298,7 @@ public class UIFrmPlayerInfo : UIWindows
             labelUID.text = player.Uid.ToString();
             labelCoin0.text = player.m_Coin0.ToString();
             labelCoin5.text = player.m_Coin5.ToString();
+            labelCoin6.text = GameSDK.GetLevelNameByCoin6(player.m_Coin6);
             SetLevel();
             img_head.spriteName = player.HeadImgName;
         }
@@ -550,6 +551,8 @@ public class UIFrmReg : UIWindows
 
         Checkbox1 = transform.FindChild("btnRegType1").GetComponent<UICheckbox>();
         Checkbox2 = transform.FindChild("btnRegType2").GetComponent<UICheckbox>();
+        Checkbox1.eventReceiver = gameObject; Checkbox1.functionName = "Checkbox1OnCheck";
+        Checkbox2.eventReceiver = gameObject; Checkbox2.functionName = "Checkbox2OnCheck";
 
         panelRegPhone = transform.FindChild("PanelPhoneReg").GetComponent<UIPanel>();
         panelRegEmail = transform.FindChild("PanelEmailReg").GetComponent<UIPanel>();

@@ -1588,7 +1588,7 @@ public class NoopChuPai : MonoBehaviour
 		byte ret = 0;
 		if(paizu_0.Count>3 && paizu_1.Count>3)
 		{
-           for(byte i=0;i<3;++i)
+           for(byte i=0;i<5;++i)
 			{
 				if(Getpaival(paizu_0[i])>Getpaival(paizu_1[i]))//与WuX QingHS TongHSD四个类型相比最简单
 				{
@@ -1599,7 +1599,7 @@ public class NoopChuPai : MonoBehaviour
 					ret = 2;
 					return ret;
 				}
-				if(i == 2)
+				if(i == 4)
 				{
 					ret = 1;
 					return ret;

@@ -150,6 +150,17 @@ public class UIFrmGameSet : UIWindows {
 
             UISlider1 = transform.FindChild("Slider_Sound1").GetComponent<UISlider>();
             UISlider2 = transform.FindChild("Slider_Sound2").GetComponent<UISlider>();
+            UISlider1.eventReceiver = UISlider2.eventReceiver = gameObject;
+            UISlider1.functionName = "OnSlider1Change";
+            UISlider2.functionName = "OnSlider2Change";
+            UIEventListener.Get(transform.FindChild("btnSound1").gameObject).onClick = o => btnSound1_OnClick();
+            UIEventListener.Get(transform.FindChild("btnSound2").gameObject).onClick = o => btnSound2_OnClick();
+            for (int i = 1; i <= 8; i++)
+            {
+                UICheckbox cb = transform.FindChild(i < 5 ? "DeskColor" : "ClothColor").FindChild("checkColor" + i).GetComponent<UICheckbox>();
+                cb.eventReceiver = gameObject;
+                cb.functionName = "checkColor" + i + "_OnCheck";
+            }
             IsInit = true;
         }
     }

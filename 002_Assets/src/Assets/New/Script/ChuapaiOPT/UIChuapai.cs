@@ -45,6 +45,13 @@ public class UIChuapai : MonoBehaviour
                     UI_wdpai.Add(tpk);//第三墩里取到的牌对象
             }
         }
+        UIEventListener.Get(butt[0].gameObject).onClick = delegate { tdbutt_click(); };
+        UIEventListener.Get(butt[1].gameObject).onClick = delegate { zdbutt_click(); };
+        UIEventListener.Get(butt[2].gameObject).onClick = delegate { wdbutt_click(); };
+        UIEventListener.Get(butt[3].gameObject).onClick = delegate { No_tdbutt_click(); };
+        UIEventListener.Get(butt[4].gameObject).onClick = delegate { No_zdbutt_click(); };
+        UIEventListener.Get(butt[5].gameObject).onClick = delegate { No_wdbutt_click(); };
+        UIEventListener.Get(keytran[0].FindChild("btnChupai").gameObject).onClick = delegate { chupai_click(); };
         Hide();
     }
     //初始化时调用

@@ -23,6 +23,9 @@ public class UIMainOper : MonoBehaviour {
 		AllBtn[0] = this.transform.FindChild("btnBegin").GetComponent<UIImageButton>();
 		AllBtn[1] = this.transform.FindChild("btnReady").GetComponent<UIImageButton>();
 		AllBtn[2] = this.transform.FindChild("btnLeave").GetComponent<UIImageButton>();
+		UIEventListener.Get(AllBtn[0].gameObject).onClick = delegate { sm_Begin_Click(); };
+		UIEventListener.Get(AllBtn[1].gameObject).onClick = delegate { sm_Ready_Click(); };
+		UIEventListener.Get(AllBtn[2].gameObject).onClick = delegate { sm_Leave_Click(); };
 
         int index = 0;
         foreach (UIImageButton btn in AllBtn)

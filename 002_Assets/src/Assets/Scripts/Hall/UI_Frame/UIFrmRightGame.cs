@@ -4,6 +4,12 @@ using UnityEngine;
 /// </summary>
 public class UIFrmRightGame : UIWindows {
 
+    public override void OnAwake()
+    {
+        UIEventListener.Get(transform.FindChild("btnMatch").gameObject).onClick = delegate { btnMatch_OnClick(); };
+        UIEventListener.Get(transform.FindChild("btnRoom").gameObject).onClick = delegate { btnRoom_OnClick(); };
+    }
+
     /// <summary>
     /// 比赛界面
     /// </summary>

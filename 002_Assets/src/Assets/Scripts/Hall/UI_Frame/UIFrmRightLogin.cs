@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class UIFrmRightLogin : UIWindows {
 
+    public override void OnAwake()
+    {
+        UIEventListener.Get(transform.FindChild("btnLogin").gameObject).onClick = delegate { btnLogin_OnClick(); };
+        UIEventListener.Get(transform.FindChild("GameDemos").gameObject).onClick = delegate { GameDemos_Onclick(); };
+    }
+
     private void btnLogin_OnClick()
     {
         UIWindows.SetWindowsVisible("Login", true);

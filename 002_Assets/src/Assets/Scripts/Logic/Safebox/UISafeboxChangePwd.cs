@@ -2,27 +2,20 @@ using UnityEngine;
 
 public class UISafeboxChangePwd : MonoBehaviour
 {
+	private bool IsInit = false;
+	
 	private static UIInput InputPwd;
-	private UIInput InputNewPwd;
-	private UIInput InputNewPwd2;
-	private static UILabel LabelError;
-	private static UILabel LabelOK;
+	private UILabel LabelError;
+	private UILabel LabelOK;
 	
 	private string newpwd = string.Empty;
 	
+	private GameObject btnQuery;
+	
+	
 	void Awake()
 	{
-		InputPwd = this.transform.FindChild("InputPwd").GetComponent<UIInput>() ;
-		InputNewPwd = this.transform.FindChild("InputNewPwd").GetComponent<UIInput>() ;
-		InputNewPwd2 = this.transform.FindChild("InputNewPwd2").GetComponent<UIInput>() ;
-		LabelError = this.transform.FindChild("LabelError").GetComponent<UILabel>() ;
-		LabelOK = this.transform.FindChild("LabelOK").GetComponent<UILabel>() ;
-		
-		LabelError.enabled = false ;
-		LabelOK.enabled = false ;
-		
-		UIEventListener.Get(this.transform.FindChild("btnQuery").gameObject).onClick = this.btnQuery_OnClick ;
-		UIEventListener.Get(InputNewPwd2.gameObject).onSubmit = this.btnQuery_OnClick ;
+		this.Init() ;
 		MessageLogic.event_DecodeMsg_2_31 += new Event_DecodeMsg_2_31(MessageLogic_event_DecodeMsg_2_31);
 	}
 	
@@ -32,10 +25,8 @@ public class UISafeboxChangePwd : MonoBehaviour
 		{
 			if(ret==0)
 			{
-				UIFrmSafeBox.SafeBoxPwd = this.newpwd;
 				InputPwd.text = string.Empty;
-				InputNewPwd.text = string.Empty;
-				InputNewPwd2.text = string.Empty;
+				UIFrmSafeBox.SafeBoxPwd = this.newpwd;
 				LabelOK.enabled = true;
 			}
 			else
@@ -45,10 +36,27 @@ public class UISafeboxChangePwd : MonoBehaviour
 		}
 	}
 	
+	void Init()
+	{
+		if(!IsInit)
+		{
+			InputPwd = this.transform.FindChild("InputPwd").GetComponent<UIInput>() ;
+			btnQuery = this.transform.FindChild("btnQuery").gameObject;
+			LabelError = this.transform.FindChild("LabelError").GetComponent<UILabel>() ;
+			LabelOK = this.transform.FindChild("LabelOK").GetComponent<UILabel>() ;
+			
+			LabelError.enabled = false ;
+			LabelOK.enabled = false ;
+			
+			UIEventListener.Get(this.btnQuery).onClick =  this.btnQuery_OnClick ;
+			UIEventListener.Get(InputPwd.gameObject).onSubmit = this.btnQuery_OnClick ;
+			
+			IsInit = true;
+		}
+	}
+	
 	public static void SetShowFouce()
 	{
-		LabelError.enabled = false;
-		LabelOK.enabled = false;
 		if(!GameSDK.IsPad())
 		{
 			UICamera.selectedObject = InputPwd.gameObject;
@@ -60,16 +68,16 @@ public class UISafeboxChangePwd : MonoBehaviour
 		return pwd.Length>=6 && pwd.Length<=20;
 	}
 	
+	// 旧密码为打开保险箱时的密码 (UIFrmSafeBox.SafeBoxPwd)
 	void btnQuery_OnClick(GameObject obj)
 	{
-		string oldpwd = InputPwd.text.Trim();
-		string pwd = InputNewPwd.text.Trim();
+		string pswd = InputPwd.text.Trim();
 		LabelOK.enabled = false;
-		if(this.CheckSafeBoxPwd(oldpwd) && this.CheckSafeBoxPwd(pwd) && pwd == InputNewPwd2.text.Trim())
+		if(this.CheckSafeBoxPwd(pswd))
 		{
 			LabelError.enabled = false;
-			this.newpwd = MessageDate.JalrevexPwdMd5(pwd);
-			MessageLogic.SendMsg_2_31(2,MessageDate.JalrevexPwdMd5(oldpwd),this.newpwd,0);
+			this.newpwd = MessageDate.JalrevexPwdMd5(pswd);
+			MessageLogic.SendMsg_2_31(2, UIFrmSafeBox.SafeBoxPwd, this.newpwd, 0);
 		}
 		else
 		{

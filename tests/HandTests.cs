@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// A hand at the desk, run from the start against the server stand-in; the rules the server's hand rests on.
+public class HandTests
+{
+    static List<int> C(params string[] cards)   // "A8" = ace, suit flag 8
+    {
+        return cards.Select(c => "..23456789TJQKA".IndexOf(c[0]) | int.Parse(c.Substring(1)) << 5).ToList();
+    }
+
+    public HandTests() { GameString.Init(); }
+
+    [Fact]
+    public void AWholeHandFromReadyToSettlementAndTheNextReady()
+    {
+        string o = Client.Run("click Login/btnTryPlay; wait 3; click roomList/btnRoom0; wait 10; click Chuapai/lanes/btnTd; "
+            + "click ZNkaig/btnZnkaig; wait 1; click NoopChuPai/keypos/Paizu(Clone); wait 0.5; click Chuapai/lanes/btnChupai; wait 60; "
+            + "click MainOper/btnBegin; wait 12");   // 8 秒没准备就离开了桌子: 开始 再坐下
+        Assert.Contains("UserInfo/user3/name: ", o);
+        Assert.Contains("GameRun/hand0/Pai(Clone)/face: ", o);
+        Assert.Contains("NoopChuPai/keypos/Paizu(Clone)/td: ", o);
+        Assert.Contains("Chuapai/lanes/Chupai/Chupai_2/UI_puke_4/face: ", o);
+        Assert.Contains("GameRun/lanes3/dun_2/pai_4/face: ", o);
+        Assert.Contains("Bipai/Jiludefen/play_3/pai_2/win: ", o);
+        Assert.Contains("Suanfen/play_0/coin: ", o);
+        Assert.Contains("MainOper/btnLeave/Label: " + GameString.cnString.btn_ChangeDesk, o);
+        Assert.Contains("MainOper/btnBegin/Label: " + GameString.cnString.btn_Start, o);
+        Assert.DoesNotContain("Exception", o);
+        Assert.True(o.LastIndexOf("GameRun/hand0/Pai(Clone)/face: ") > o.IndexOf("Suanfen/play_0/coin: "));   // 下一局
+    }
+
+    [Fact]
+    public void LaneTypesOrderComparisonAndShooting()
+    {
+        Assert.Equal(104, Hand.Pack().Distinct().Count());
+        Assert.Equal(Hand.WUX, Hand.Type(C("A1", "A2", "A4", "A8", "A1")));
+        Assert.Equal(Hand.TONGHS, Hand.Type(C("A1", "51", "41", "31", "21")));
+        Assert.Equal(Hand.TONGH, Hand.Type(C("A1", "A1", "41", "31", "21")));
+        Assert.Equal(Hand.SANT, Hand.Type(C("91", "92", "94")));
+        Assert.True(Hand.Compare(C("A1", "52", "44", "38", "21"), C("K1", "Q2", "J4", "T8", "91")) > 0);
+        Assert.True(Hand.Compare(C("A1", "A2", "K4"), C("A4", "A8", "K1", "32", "21")) < 0);   // 一样大时五张的大
+        Assert.True(Hand.Compare(C("A1", "K2", "94", "78", "51"), C("A2", "K4", "98", "71", "42")) > 0);
+        Hand h = new Hand();
+        h.Deal();
+        Assert.All(h.Cards, c => Assert.Equal(17, c.Distinct().Count()));
+        for (int s = 0; s < 4; s++)
+        {
+            h.Lanes[s] = Hand.Arrange(h.Cards[s]);
+            Assert.True(h.Valid(s, h.Lanes[s]));
+        }
+        Assert.False(h.Valid(0, new[] { h.Lanes[0][1].Take(3).ToList(), h.Lanes[0][0].Concat(h.Lanes[0][2].Take(2)).ToList(), h.Lanes[0][2] }));
+        h.Lanes[0] = new[] { C("A1", "A2", "A4"), C("K1", "K2", "K4", "K8", "21"), C("A1", "K1", "Q1", "J1", "T1") };
+        h.Lanes[1] = new[] { C("21", "32", "54"), C("21", "32", "54", "78", "98"), C("21", "32", "54", "78", "T8") };
+        h.Score();
+        Assert.Equal(3, h.Shoot[0, 1]);
+        Assert.Equal(0, h.Points.Sum());
+    }
+
+    [Fact]
+    public void ParticleEmissionRampsDownAfterItsDelay()
+    {
+        Engine.Reset();
+        GameObject g = new GameObject("smoke");
+        ParticleEmitter e = g.AddComponent<ParticleEmitter>();
+        e.minEmission = e.maxEmission = 10;
+        rampDownParticle p = g.AddComponent<rampDownParticle>();
+        p.delayTime = 0.5f;
+        Engine.Frames(3);
+        Assert.False(e.emit);
+        Engine.RunFor(1f);
+        Assert.True(e.emit);
+        Assert.InRange(e.maxEmission, 0.1f, 9.9f);
+        Engine.RunFor(1f);
+        Assert.Equal(0, e.maxEmission);
+    }
+}
