@@ -76,10 +76,6 @@ public static partial class Scene
         UI<ZNkaig>("ZNkaig", true);
         GameState gs = UI<GameState>("GameState");
         gs.tran = Kids(gs.transform, "tishi", 5);
-        UIGameTip[] tips = new UIGameTip[4];
-        for (int i = 0; i < 4; i++)
-            tips[i] = r.FindChild("chat" + i).gameObject.AddComponent<UIGameTip>();
-        run.AddComponent<ChatBoxex>().ChatBox = tips;
     }
 
     // panel: a window that shows and hides as a whole

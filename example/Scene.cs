@@ -16,7 +16,7 @@ public static partial class Scene
         Window<UIFrmLogin>("Login", true);
         Reg(Window<UIFrmReg>("Regeist", true));
         Rooms(Window<UIFrmRoom>("roomList", true));
-        Window<UIFrmMatch>("matchListRoot", true);
+        Matches(Window<UIFrmMatch>("matchListRoot", true));
         SafeBox(Window<UIFrmSafeBox>("SafeBox", true));
         Window<UIFrmInputMoney>("InputMoney", true);
         Window<UIFrmGameRule>("GameRule", true);
@@ -27,11 +27,13 @@ public static partial class Scene
         Window<UIFrmButtom>("Buttom", false);
         Window<UIFrmButtomRight>("ButtomRight", false);
         Settings(Window<UIFrmGameSet>("GameSet", true));
-        Window<UIFrmChat>("Chat", false);
+        Chat(Window<UIFrmChat>("Chat", false));
         Window<UIFrmChatBtns>("ChatBtns", false);
         Window<UIRollText>("RollText", false);
         DeskObjects();
+        ChatBoxes();
         Teach();
+        Prizes();
     }
 
     // a window: its object, its script and, for the hall's main windows, the shared parent that makes them exclusive

@@ -261,7 +261,7 @@ public class GameMatchInfo
     public int myJiFen;
     public List<MatchRanking> matchRanking = new List<MatchRanking>();
 
-    public string spriteICO;
+    public string spriteICO = string.Empty;
     public string GetApplyMoneyDesc()
     {
         string _str=string.Empty;

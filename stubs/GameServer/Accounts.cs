@@ -11,7 +11,7 @@ class Account
     public int Head = 1;            // 头像号 (m1, f1 ...)
     public int Title, ChatLevel = 1, PlayerType;
     public long[] Coin = new long[8];
-    public long SafeBox, DiBao, WinNum, LoseNum;
+    public long DiBao, WinNum, LoseNum;
     public int GameWinNum, GameLoseNum;
     public byte ScreenOpt = 1;      // 2/3: 0 全屏, 1 窗口
     public int SiteId, DeskId, RoomIndex;

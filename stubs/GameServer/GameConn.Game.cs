@@ -119,6 +119,7 @@ partial class GameConn
     static void Settle(Desk d, Hand h)
     {
         h.Score();
+        Count(d, h);
         Hands.Remove(d);
         for (int s = 0; s < Hand.Seats; s++)
         {

@@ -38,6 +38,9 @@ public class UIFrmChat : UIWindows
 
             listener = UIEventListener.Get(btnDuanYu);
             listener.onClick = btnDuanYu_OnClick;
+            InputChat.eventReceiver = gameObject; InputChat.functionName = "ChatOnSubmit";
+            PopupLevel.eventReceiver = gameObject; PopupLevel.functionName = "OnLevelSelectionChange";
+            PopupDuanYu.eventReceiver = gameObject; PopupDuanYu.functionName = "OnDuanYuSelectionChange";
 
             PopupDuanYu.items.Clear();
             if (ConstString.DuanYuList != null)
@@ -190,6 +193,10 @@ public class UIFrmChat : UIWindows
 
     public bool ChatOnSubmit(string str)
     {
+        if (str == string.Empty)
+        {
+            return false;
+        }
         string s1 = "[5aaec9]" + Desk.Players[0].Nick + ":[-]" + str;
         byte range = (byte)SendTypeChange();
         SendChatMsg(s1, 1, range);

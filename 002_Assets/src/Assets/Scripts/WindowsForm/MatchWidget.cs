@@ -16,6 +16,7 @@ public class MatchWidget : MonoBehaviour
     {
         matchinfo = match;
         Checkbox = GetComponent<UICheckbox>();
+        Checkbox.radioButtonRoot = transform.parent;
         LabelName = transform.FindChild("LabelName").GetComponent<UILabel>();
         LabelTime = transform.FindChild("LabelTime").GetComponent<UILabel>();
         LabelName.text = match.matchName;

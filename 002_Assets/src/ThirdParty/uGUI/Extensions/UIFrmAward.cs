@@ -65,6 +65,7 @@ public class UIFrmAward : UIWindows {
         btnPageDown = transform.FindChild("btnPageDown").gameObject;
         btnClose = transform.FindChild("btnClose").gameObject;
         Checkbox1 = transform.FindChild("Checkbox1").gameObject;
+        for (int i = 1; i <= 4; i++) { UICheckbox cb = transform.FindChild("Checkbox" + i).GetComponent<UICheckbox>(); cb.eventReceiver = gameObject; cb.functionName = "AwardType" + i + "_OnCheck"; }
         UIEventListener.Get(btnPageUp).onClick = new UIEventListener.VoidDelegate(btnPageUp_OnClick);
         UIEventListener.Get(btnPageDown).onClick = new UIEventListener.VoidDelegate(btnPageDown_OnClick);
 

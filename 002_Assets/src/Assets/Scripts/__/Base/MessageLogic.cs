@@ -106,6 +106,7 @@ public class MessageLogic : MonoBehaviour {
         Desk.InitDeskPlayer();
 
         Time_Server = 0;
+        Award.mon = this;
 
         if (event_OnStart != null)
         {
@@ -384,6 +385,8 @@ public class MessageLogic : MonoBehaviour {
 
             SendMsg_3_5(1);						//用户信息请求
             SendMsg_2_60(1, 0, 0);				//成就信息请求
+            if (!IsHidden_AwardPanel && !Award.IsLoadXml)
+                StartCoroutine(Award.askAwardXml());
         }
     }
 
