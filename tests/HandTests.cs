@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -16,10 +17,12 @@ public class HandTests
     [Fact]
     public void AWholeHandFromReadyToSettlementAndTheNextReady()
     {
-        string o = Client.Run("click Login/btnTryPlay; wait 3; click roomList/btnRoom0; wait 10; click Chuapai/lanes/btnTd; "
+        string o = Client.Run("click Login/btnTryPlay; wait 3; click Teach/btnLogin; click roomList/btnRoom0; wait 10; click Chuapai/lanes/btnTd; "
             + "click ZNkaig/btnZnkaig; wait 1; click NoopChuPai/keypos/Paizu(Clone); wait 0.5; click Chuapai/lanes/btnChupai; wait 60; "
             + "click MainOper/btnBegin; wait 12");   // 8 秒没准备就离开了桌子: 开始 再坐下
         Assert.Contains("UserInfo/user3/name: ", o);
+        Assert.Contains("Fanjiandj/fanjdj: 10", o);   // 新手场底金
+        Assert.Contains("Fanjiandj/caifu: 10", o);
         Assert.Contains("GameRun/hand0/Pai(Clone)/face: ", o);
         Assert.Contains("NoopChuPai/keypos/Paizu(Clone)/td: ", o);
         Assert.Contains("Chuapai/lanes/Chupai/Chupai_2/UI_puke_4/face: ", o);
@@ -30,6 +33,23 @@ public class HandTests
         Assert.Contains("MainOper/btnBegin/Label: " + GameString.cnString.btn_Start, o);
         Assert.DoesNotContain("Exception", o);
         Assert.True(o.LastIndexOf("GameRun/hand0/Pai(Clone)/face: ") > o.IndexOf("Suanfen/play_0/coin: "));   // 下一局
+    }
+
+    [Fact]
+    public void LoggingInAgainDuringAHandReconnectsIntoIt()
+    {
+        string id = Client.Guest();
+        Client.Run(Client.LoginAs(id) + "; wait 0.5");
+        Accounts.Find(id).GameLoseNum = 1;   // 打过牌了: 不再有新手教程
+        Task<string> first = Task.Run(() => Client.Run(Client.LoginAs(id) + "; click roomList/btnRoom0; wait 25"));
+        Task.Delay(17000).Wait();
+        string o = Client.Run(Client.LoginAs(id) + "; click MsgBox/btnOK; wait 6");
+        Assert.Contains("GameRun/hand0/Pai(Clone)/face: ", first.Result);
+        Assert.Contains("GameRun/hand0/Pai(Clone)/face: ", o);
+        Assert.Contains("NoopChuPai/keypos/Paizu(Clone)/td: ", o);
+        Assert.Contains("DaoJiShi/zi: 20", o);   // 重连: 理牌剩 20 秒
+        Assert.DoesNotContain("DaoJiShi/zi: 30", o);
+        Assert.DoesNotContain("Exception", o);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using static ConstString;
 public class MatchTests
 {
     const string List = "click RightGame/btnMatch; wait 1; ";
-    const string Try = "click Login/btnTryPlay; wait 3; " + List;
+    const string Try = "click Login/btnTryPlay; wait 3; click Teach/btnLogin; " + List;
 
     public MatchTests() { ConstString.Init(); }
 

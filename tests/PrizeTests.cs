@@ -44,7 +44,7 @@ public class PrizeTests
         LoginConn.CostPlayGame = 1;
         try
         {
-            string o = Client.Run("click Login/btnTryPlay; wait 3; click LoginPrize/btnQuery; click roomList/btnRoom0; wait 10; "
+            string o = Client.Run("click Login/btnTryPlay; wait 3; click Teach/btnLogin; click LoginPrize/btnQuery; click roomList/btnRoom0; wait 10; "
                 + "click NoopChuPai/keypos/Paizu(Clone); wait 0.5; click Chuapai/lanes/btnChupai; wait 65; click GamePrize/btnQuery; wait 1; "
                 + "click Prize/btn_Close; wait 1; click ButtomRight/PanelBtns/btnPlayer; click PlayerInfo/btnAchieve; click Achieve/btnPageDown");
             Assert.Contains("TimePrize/Label: 0/1局 送奖券", o);

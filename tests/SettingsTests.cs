@@ -103,8 +103,10 @@ public class SettingsTests
     [Fact]
     public void TutorialShowsAtTheFirstGameAndEnterClosesIt()
     {
-        string o = Client.Run(Client.LoginAs(Client.Guest()) + "; click Teach/btnNext; click Teach/btnLast; click Teach/btnLogin; wait 0.2; click Teach/btnNext");
+        string o = Client.Run(Client.LoginAs(Client.Guest()) + "; click roomList/btnRoom0; wait 2; click Teach/btnNext; click Teach/btnLast; click Teach/btnLogin; wait 0.2; click Teach/btnNext");
         Assert.Contains("[shown] Teach/Pages", o);
+        Assert.Contains("UserInfo/user3/name: ", o);
+        Assert.DoesNotContain("GameRun/hand0", o);   // 教程中桌上不发准备
         Assert.Matches("\\[hidden\\] Teach/Pages\n(.*\n)*Teach/btnNext is not on the screen", o);
     }
 
@@ -118,6 +120,7 @@ public class SettingsTests
         t.page = new Transform[5];
         for (int i = 0; i < 5; i++) t.page[i] = t.panel.FindChild("page" + i);
         t.tran = new[] { t.panel };
+        new GameObject("GameRun").AddComponent<GameRun>();
         Engine.Frame();
         t.Show();
         foreach (string page in new[] { "lastpage_click", "nextpage_click", "nextpage_click", "nextpage_click", "nextpage_click", "nextpage_click", "lastpage_click" })

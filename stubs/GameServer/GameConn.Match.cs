@@ -23,7 +23,7 @@ class Match
     public IEnumerable<Account> Humans { get { return Score.Keys.Where(a => !global::Desk.IsBot(a)); } }
     public List<Account> Ranking { get { return Score.OrderByDescending(s => s.Value).Select(s => s.Key).ToList(); } }
 
-    // 下一场: 同样的比赛, 现在开始报名
+    // 下一场: 同样的比赛, 现在开始报名, 这场开赛 Wait 秒后开赛
     public Match Next(int now)
     {
         Match m = (Match)MemberwiseClone();
@@ -34,7 +34,7 @@ class Match
         m.Desk = null;
         m.Hand = null;
         m.ApplyTime = now;
-        m.BTime = now + Wait;
+        m.BTime = Math.Max(now, BTime) + Wait;
         m.ETime = m.BTime + 60;
         if (Type == 4)
             m.BTime = m.ETime = int.MaxValue;   // 有人报名才定开赛时间
@@ -105,6 +105,8 @@ partial class GameConn
         int now = Now;
         foreach (Match m in Matches.ToList())
         {
+            if (now >= m.BTime - 10 && !Matches.Any(x => x.Name == m.Name && x.Id > m.Id))
+                Matches.Add(m.Next(now));   // 开赛前 10 秒贴出下一场
             if (m.State == 1 && m.Humans.Any() && now >= m.BTime - 10)
                 ToPlayers(m, () => MatchState(m, m.State = 2));
             if (m.State <= 2 && now >= m.BTime)
@@ -120,10 +122,9 @@ partial class GameConn
         }
     }
 
-    // 开赛: 下一场开始报名; 一桌四人, 空位坐机器人; 在比赛房间里的就座, 不在的叫他来 (2/25)
+    // 开赛: 一桌四人, 空位坐机器人; 在比赛房间里的就座, 不在的叫他来 (2/25)
     static void MatchStart(Match m)
     {
-        Matches.Add(m.Next(Now));
         m.State = 3;
         m.BTime = Now;
         m.ETime = m.BTime + 60;

@@ -31,6 +31,7 @@ public class Now_Teach : MonoBehaviour {
         {
             UIHall.static_hallUICamera.enabled = false;
             UIHall.static_hallUICamera.gameObject.GetComponent<MonoBehaviour>().enabled = false;
+            GameRun.Self.TeachState = true;
             Show();
         }
     }
@@ -80,6 +81,7 @@ public class Now_Teach : MonoBehaviour {
     void GameLongin_click()
     {
         Hide();
+        GameRun.Self.TeachState = false;
         UIHall.static_hallUICamera.enabled = true;
         UIHall.static_hallUICamera.gameObject.GetComponent<MonoBehaviour>().enabled = true;
     }
