@@ -66,7 +66,7 @@ partial class GameConn
     }
 
     // 第一次有人问比赛时排好几场, 之后每秒看一遍时钟
-    static void MatchesInit()
+    internal static void MatchesInit()
     {
         if (matchClock != null)
             return;

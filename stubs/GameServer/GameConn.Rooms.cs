@@ -383,14 +383,15 @@ partial class GameConn
         Desk d = DeskOf(Acc);
         if (g == null)
             return;
+        Match m = Matches.Find(x => x.State < 4 && x.Room == g.Index && x.Score.ContainsKey(Acc));   // 报了名的房间赛
         MessageDate r = NewMsg(2, 99);
         r.WriteDate(g.Index);
-        r.WriteDate((byte)0);
-        r.WriteDate(0);
-        r.WriteDate(0);
+        r.WriteDate(m == null ? (byte)0 : m.Type);
+        r.WriteDate(m == null ? 0 : m.BsIndex);
+        r.WriteDate(m == null ? 0 : m.Id);
         r.WriteDate((byte)0);
         r.WriteDate(g.DiJin);
-        r.WriteDate((byte)0);
+        r.WriteDate((byte)(m == null ? 0 : 1));
         r.WriteDate((byte)Acc.SiteId);
         r.WriteDate(Acc.DeskId);
         r.WriteDate(Random.Shared.Next());

@@ -21,6 +21,7 @@ public class UIFrmMatchTips2 : UIWindows
     {
         self = this;
         base.OnAwake();
+        MessageLogic.event_MatchState += new Event_MatchState(MessageLogic_event_MatchState);
         for (int i = 0; i < 4; i++)
         {
             lbKey.Add(transform.FindChild("lb" + i.ToString()).GetComponent<UILabel>());
@@ -38,6 +39,23 @@ public class UIFrmMatchTips2 : UIWindows
         GameObject obj = transform.FindChild("btnClose2").gameObject;
         UIEventListener uel = UIEventListener.Get(obj);
         uel.onClick = sm_Btn_click;
+    }
+    private void MessageLogic_event_MatchState(int bs_type, int bs_index, int bs_state)
+    {
+        GameMatchInfo matchinfo = GameMatchs.GetGameMatchByTypeAndID((byte)bs_type, bs_index);
+        if (bs_state == (int)MatchState.Match_Login && matchinfo != null && matchinfo.PlayerState == 1)
+        {
+            matchinfo.event_matchInfo += new Event_MatchInfo(match_event_matchInfo);
+            MessageLogic.SendMsg_2_22((byte)bs_type, bs_index);
+        }
+    }
+    private void match_event_matchInfo(GameMatchInfo matchinfo)
+    {
+        if (matchinfo.matchState == (int)MatchState.Match_Login && matchinfo.matchRanking.Count > 0)
+        {
+            matchinfo.event_matchInfo -= new Event_MatchInfo(match_event_matchInfo);
+            ShowTips(matchinfo);
+        }
     }
     public void ShowTips(GameMatchInfo match)
     {
