@@ -46,7 +46,7 @@ public class RoomTests
     public void EnterARoomSitAmongBotsAndLeaveTheDeskAndTheRoomOnQuitting()
     {
         Account a = Player(10000);
-        string o = Client.Run(Client.LoginAs(a.UserId) + "; click roomList/CheckboxWindows; click roomList/btnRoom0; wait 1; "
+        string o = Client.Run(Client.LoginAs(a.UserId) + "; click Teach/btnLogin; click roomList/CheckboxWindows; click roomList/btnRoom0; wait 1; "
             + "click ButtomRight/PanelBtns/btnRoom; click roomList/btnRoom0; wait 0.3");
         Assert.Contains("[hidden] roomList", o);
         Assert.Matches(@"UserInfo/user[1-3]/name: 电脑\d+", o);

@@ -92,7 +92,7 @@ public class SafeBoxTests
         Assert.Contains(Save + "LabelError: " + Constring.strSafeBoxTip14, o);
         Assert.Contains(Take + "LabelError: " + Constring.strSafeBoxTip14, o);
         Account a = Player(10000);
-        o = Client.Run(Client.LoginAs(a.UserId, Pwd) + "; click roomList/btnRoom0; wait 2; " + Box + Open(Pwd) + "click SafeBox/checkBox1; " + Query(Save, "1000") + "wait 0.3");
+        o = Client.Run(Client.LoginAs(a.UserId, Pwd) + "; click Teach/btnLogin; click roomList/btnRoom0; wait 2; " + Box + Open(Pwd) + "click SafeBox/checkBox1; " + Query(Save, "1000") + "wait 0.3");
         Assert.Contains(Save + "LabelError: " + Constring.strSafeBoxTip15, o);
     }
 
