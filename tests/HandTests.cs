@@ -18,12 +18,16 @@ public class HandTests
     public void AWholeHandFromReadyToSettlementAndTheNextReady()
     {
         string o = Client.Run("click Login/btnTryPlay; wait 3; click Teach/btnLogin; click roomList/btnRoom0; wait 10; click Chuapai/lanes/btnTd; "
+            + "click GameRun/hand0/Pai(Clone)#0; click GameRun/hand0/Pai(Clone)#1; click GameRun/hand0/Pai(Clone)#2; click Chuapai/lanes/btnTd; "
             + "click ZNkaig/btnZnkaig; wait 1; click NoopChuPai/keypos/Paizu(Clone); wait 0.5; click Chuapai/lanes/btnChupai; wait 60; "
             + "click MainOper/btnBegin; wait 12");   // 8 秒没准备就离开了桌子: 开始 再坐下
         Assert.Contains("UserInfo/user3/name: ", o);
         Assert.Contains("Fanjiandj/fanjdj: 10", o);   // 新手场底金
         Assert.Contains("Fanjiandj/caifu: 10", o);
         Assert.Contains("GameRun/hand0/Pai(Clone)/face: ", o);
+        string[] lines = o.Split('\n');
+        Assert.Equal(lines.Where(l => l.StartsWith("GameRun/hand0/Pai(Clone)/face: ")).Take(3).Select(l => l.Split(' ')[1]).OrderBy(f => f),
+            lines.Where(l => l.StartsWith("Chuapai/lanes/Chupai/Chupai_0/")).Take(3).Select(l => l.Split(' ')[1]).OrderBy(f => f));   // 点的三张进了头墩
         Assert.Contains("NoopChuPai/keypos/Paizu(Clone)/td: ", o);
         Assert.Contains("Chuapai/lanes/Chupai/Chupai_2/UI_puke_4/face: ", o);
         Assert.Contains("GameRun/lanes3/dun_2/pai_4/face: ", o);

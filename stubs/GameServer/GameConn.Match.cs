@@ -136,7 +136,7 @@ partial class GameConn
         GameRoom g = Rooms.Find(x => x.Index == m.Room);
         m.Desk = new Desk(g) { Pwd = -1, Rate = 0 };   // 不按密码找, 也不给散客坐; 比积分不输赢金币
         g.Desks.Add(m.Desk);
-        foreach (Account b in m.Desk.Seats)
+        foreach (Account b in m.Desk.Seats.Skip(m.Humans.Count()))   // 前几个座位留给报了名的人
             m.Score[b] = 0;
         ToPlayers(m, () => MatchState(m, 3));
         foreach (Account a in m.Humans.ToList())

@@ -120,8 +120,12 @@ namespace UnityEngine
 			return g;
 		}
 
-		// of several of that name, an active one
-		static GameObject Pick(IEnumerable<GameObject> gs, string name) { return gs.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault(); }
+		// of several of that name, an active one ("Pai(Clone)#2": the third of them)
+		static GameObject Pick(IEnumerable<GameObject> gs, string name)
+		{
+			string[] n = name.Split('#');
+			return gs.Where(g => g.name == n[0]).OrderBy(g => g.activeInHierarchy ? 0 : 1).Skip(n.Length > 1 ? int.Parse(n[1]) : 0).FirstOrDefault();
+		}
 
 		static string PathOf(GameObject g) { return g.transform.mParent is null ? g.name : PathOf(g.transform.mParent.gameObject) + "/" + g.name; }
 
