@@ -15,15 +15,7 @@ public class ChatTests
     // an account with this chat level; its password is 123456
     static Account Player(int chatLevel = 1)
     {
-        Program.Start();
-        lock (Conn.Sync)
-        {
-            int n = Random.Shared.Next(10000, 99999);
-            Account a = Accounts.Create("chat" + n, "e10adc3949ba59abbe56e057f20f883e", "c" + n, 1, 1);
-            a.ChatLevel = chatLevel;
-            a.LastLogin = DateTime.Today;
-            return a;
-        }
+        return Client.Player("chat", "e10adc3949ba59abbe56e057f20f883e", a => { a.ChatLevel = chatLevel; a.LastLogin = DateTime.Today; });
     }
 
     static string Say(string line) { return "type Chat/InputChat " + line + "; click Chat/btnSend; "; }

@@ -33,6 +33,19 @@ public static class Client
         return d;
     }
 
+    // an account of the test's own on the server stand-in (id: prefix and digits, nick: its first letter and the digits); set fills in the rest
+    internal static Account Player(string prefix, string pwdMd5, Action<Account> set, string id = null)
+    {
+        Program.Start();
+        lock (Conn.Sync)
+        {
+            int n = Random.Shared.Next(100000, 999999999);
+            Account a = Accounts.Create(id ?? prefix + n, pwdMd5, prefix.Substring(0, 1) + n, 1, 1);
+            set(a);
+            return a;
+        }
+    }
+
     public static string Guest() { return "test" + new Random().Next(100000, 999999999); }
 
     public const string Login = "type Login/InputUName {0}; type Login/InputPwd {1}; click Login/btnLogin; wait 2";

@@ -47,14 +47,7 @@ public class MatchTests
 
     static Account Player(long coin)
     {
-        Program.Start();
-        lock (Conn.Sync)
-        {
-            Account a = Accounts.Create("match" + Random.Shared.Next(100000, 999999999), "e10adc3949ba59abbe56e057f20f883e", "m", 1, 1);
-            a.Coin[0] = coin;
-            a.GameLoseNum = 1;
-            return a;
-        }
+        return Client.Player("match", "e10adc3949ba59abbe56e057f20f883e", a => { a.Coin[0] = coin; a.GameLoseNum = 1; });
     }
 
     [Fact]

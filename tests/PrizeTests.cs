@@ -18,14 +18,7 @@ public class PrizeTests
 
     static Account Player(long coin5, long coin0 = 10000)
     {
-        Program.Start();
-        lock (Conn.Sync)
-        {
-            Account a = Accounts.Create("prize" + System.Random.Shared.Next(100000, 999999999), Md5Pwd, "prize", 1, 1);
-            a.Coin[5] = coin5;
-            a.Coin[0] = coin0;
-            return a;
-        }
+        return Client.Player("prize", Md5Pwd, a => { a.Coin[5] = coin5; a.Coin[0] = coin0; });
     }
 
     [Fact]

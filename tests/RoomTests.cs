@@ -16,16 +16,7 @@ public class RoomTests
     // an account with these coins and tickets (coin 5), already given today's login prize; its password is 123456
     static Account Player(long coin0, long coin5 = 0, string id = null)
     {
-        Program.Start();
-        lock (Conn.Sync)
-        {
-            int n = Random.Shared.Next(10000, 99999);
-            Account a = Accounts.Create(id ?? "room" + n, "e10adc3949ba59abbe56e057f20f883e", "r" + n, 1, 1);
-            a.Coin[0] = coin0;
-            a.Coin[5] = coin5;
-            a.LastLogin = DateTime.Today;
-            return a;
-        }
+        return Client.Player("room", "e10adc3949ba59abbe56e057f20f883e", a => { a.Coin[0] = coin0; a.Coin[5] = coin5; a.LastLogin = DateTime.Today; }, id);
     }
 
     static string Find(string pwd, string button) { return "type FindDesk/Input_DeskPwd " + pwd + "; click FindDesk/" + button + "; wait 0.5; "; }

@@ -15,14 +15,7 @@ public class SafeBoxTests
     // a registered player (uid > 100000) with its coins carried and in the box; md5(Pwd) as 1/1 sends it
     static Account Player(long coin0, long coin2 = 0)
     {
-        Program.Start();
-        lock (Conn.Sync)
-        {
-            Account a = Accounts.Create("box" + System.Random.Shared.Next(100000, 999999999), "e99a18c428cb38d5f260853678922e03", "box", 1, 1);
-            a.Coin[0] = coin0;
-            a.Coin[2] = coin2;
-            return a;
-        }
+        return Client.Player("box", "e99a18c428cb38d5f260853678922e03", a => { a.Coin[0] = coin0; a.Coin[2] = coin2; });
     }
 
     static string Open(string pwd) { return "type SafeBox/PanelInputPwd/InputPwd " + pwd + "; click SafeBox/PanelInputPwd/btnQuery; wait 0.5; "; }
