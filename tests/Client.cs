@@ -33,14 +33,14 @@ public static class Client
         return d;
     }
 
-    // an account of the test's own on the server stand-in (id: prefix and digits, nick: its first letter and the digits); set fills in the rest
+    // an account of the test's own on the server stand-in (id: prefix and digits, nick short enough to show whole); set fills in the rest
     internal static Account Player(string prefix, string pwdMd5, Action<Account> set, string id = null)
     {
         Program.Start();
         lock (Conn.Sync)
         {
             int n = Random.Shared.Next(100000, 999999999);
-            Account a = Accounts.Create(id ?? prefix + n, pwdMd5, prefix.Substring(0, 1) + n, 1, 1);
+            Account a = Accounts.Create(id ?? prefix + n, pwdMd5, prefix.Substring(0, 1) + (10000 + n % 90000), 1, 1);
             set(a);
             return a;
         }
