@@ -83,6 +83,37 @@ public class HandTests
         Assert.Equal(0, h.Points.Sum());
     }
 
+    // 牌堆摆在它的点周围; 算分界面没看完就离开桌子, 这一局照样结束 (不然进不了别的房间)
+    [Fact]
+    public void ThePileLiesAroundItsPointAndLeavingDuringTheScoresEndsTheHand()
+    {
+        Engine.Reset();
+        typeof(GameRun).Assembly.GetType("Desk").GetMethod("InitDeskPlayer").Invoke(null, null);   // 服务器替身也有一个 Desk
+        GameObject run = new GameObject("GameRun");
+        GameObject back = new GameObject("PaiBack");
+        back.active = false;
+        back.AddComponent<Pk>();
+        DeskPai dp = run.AddComponent<DeskPai>();
+        dp.Preset = back;
+        dp.KeyPoint = new[] { run.transform.FindChild("pile") };
+        dp.KeyPoint[0].position = new Vector3(5, 0, 3);
+        run.AddComponent<GameRun>().deskMian = new Material();   // 它一直听着桌子颜色的事件
+        UiSuanfen s = new GameObject("Suanfen").AddComponent<UiSuanfen>();
+        Engine.Frame();
+        Assert.Equal(new Vector3(5, 0, 4), dp.Tou.position);
+
+        MessageLogic.OnGameStart();
+        GameRun.Self.issuanfen = true;
+        s.SetPlayhandpai(new List<Playhandpai>());
+        s.PlaySuanf();
+        Engine.RunFor(1f);
+        s.Allplaycoininit();
+        Engine.RunFor(5f);
+        Assert.False(MessageLogic.IsInGameing);
+        Assert.False(GameRun.Self.issuanfen);
+        Engine.Reset();
+    }
+
     [Fact]
     public void ParticleEmissionRampsDownAfterItsDelay()
     {

@@ -25,6 +25,7 @@ public class LoginTests
         Assert.Contains("Login/InputUName/Label: " + id, o);
         Assert.Contains("[hidden] Login", o);
         Assert.Contains(id, File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")));
+        Assert.DoesNotMatch("JALREVEX_PWD[0-9]*=123456", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")));   // 存的是md5, 不是密码
     }
 
     [Fact]

@@ -157,8 +157,9 @@ public class SettingsTests
         s.m_to.localPosition = new Vector3(0, 100, 0);
         s.lbStyle = f.transform.FindChild("style").GetComponent<UILabel>();
         f.SetActive(true);
-        UILabel l = (UILabel)UIShowLable.CreateLable("+5", Color.white, Color.white);
+        UILabel l = (UILabel)UIShowLable.CreateLable("+5", new Color(1, 0, 0, 1), new Color(0, 0, 1, 1));
         Assert.Equal("+5", l.text);
+        Assert.Equal((new Color(1, 0, 0, 1), new Color(0, 0, 1, 1)), (l.bColor, l.eColor));
         Engine.RunFor(0.5f);
         Assert.InRange(l.transform.parent.localPosition.y, 40, 60);
         Engine.RunFor(0.6f);

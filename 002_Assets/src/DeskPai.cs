@@ -18,7 +18,7 @@ public class DeskPai : PaiAres{
 	}
 	
 	void Start () {
-		Paipos = Paidui (deskN,deskpaiR,KeyPoint[0].position);
+		Paipos = Paidui (deskN,deskpaiR,new Vector3 (0, 0, 0));	//牌的位置是 KeyPoint[0] 下的本地坐标
 		for (int i = 0; i < deskN; i++) {
 			GameObject go = Instantiate(Preset) as GameObject;
 			go.transform.parent = KeyPoint[0];

@@ -133,11 +133,11 @@ public static class GameMatchs
                     if (gameMatch != null) 
                     { 
                         gameMatch.PlayerState = 1; 
+                        CheckReConnectMatch = true;     //恢复过一次就不再检查
                     } 
                 }
            
             }
-            CheckReConnectMatch = false;
         }
        
     }
@@ -201,6 +201,7 @@ public static class GameMatchs
         matchList3.Clear();
         matchList4.Clear();
         IsInitMatchInfo = false;
+        CheckReConnectMatch = false;
 
     }
 }

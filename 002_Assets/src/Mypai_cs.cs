@@ -229,7 +229,7 @@ public class HandpaiFX : MonoBehaviour {
                     sunz.pai_5 = All_paival[i-4].pai[0];
                     all_sunz.Add(sunz);
                 }
-                else if(All_paival[i].painum > 0 && All_paival[5].painum > 0 && All_paival[4].painum > 0 && All_paival[3].painum > 0 && All_paival[2].painum > 0){
+                if(All_paival[i].painum > 0 && All_paival[5].painum > 0 && All_paival[4].painum > 0 && All_paival[3].painum > 0 && All_paival[2].painum > 0){
                     SunZ sunz = new SunZ();
                     sunz.pai_1 = All_paival[i].pai[0];
                     sunz.pai_2 = All_paival[5].pai[0];

@@ -300,7 +300,7 @@ public class Regest
         {
             return 2;
         }
-        string pattern = @"\w{6,20}"; ///以字母或者数字
+        string pattern = @"^\w{6,20}$"; ///以字母或者数字
         Regex regex = new Regex(pattern);
         if (regex.IsMatch(pwd))
         {

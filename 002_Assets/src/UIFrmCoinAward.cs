@@ -356,7 +356,7 @@ public class UIFrmCoinAward : UIWindows
         LabelGetErr.text = String.Empty; 
         if (txtNum(InputGetCoin0.text)) 
         { 
-            if (txtNum(InputGetPwd.text)) 
+            if (txtNum(InputGetPwd.text) && long.Parse(InputGetPwd.text) <= int.MaxValue) 
             { 
                 if (InputGetCoin0.text.Length >= Real_CoinAward_Len) 
                 { 

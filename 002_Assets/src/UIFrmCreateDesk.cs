@@ -203,6 +203,9 @@ public class UIFrmCreateDesk : UIWindows
                         else 
                         { 
                             DeskRoomType[i].GetComponent<BoxCollider>().enabled = true; 
+                            btnCreate[i].SetActiveRecursively(true); 
+                            btnAdd[i].SetActiveRecursively(true); 
+                            roomBack[i].color = defaultsprite; 
                             if(!first) 
                             { 
                                 DeskRoomType_OnClick(DeskRoomType[i]); 

@@ -58,6 +58,13 @@ public class UiSuanfen : MonoBehaviour
 			t.FindChild("defen").GetComponent<UILabel>().text = "";
 			t.FindChild("coin").GetComponent<UILabel>().text = "";
 		}
+		if (!isover) {     //算分界面没看完就离开了桌子: 隐藏会停掉 Suanf, 在这里结束它
+			MessageLogic.OnSuanFenOver();
+			GameRun.Self.issuanfen = false;
+			isover = true;
+			if (needsend)
+				Send4_100();
+		}
 		Hide();
 	}
 

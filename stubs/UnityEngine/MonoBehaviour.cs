@@ -44,6 +44,7 @@ namespace UnityEngine
 		{
 			return StartCoroutine((IEnumerator)Engine.Invoke(Engine.Method(GetType(), methodName, 0), this, null));
 		}
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => ReferenceEquals(r.owner, this)); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{

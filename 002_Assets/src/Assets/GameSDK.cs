@@ -104,7 +104,7 @@ public static class GameSDK
     public static void SavePlayerInfo(int Gameid,string userid, string pwd, int sp)
     {
         PlayerPrefs.SetString("JALREVEX_UID_" + Gameid, userid);
-        PlayerPrefs.SetString("JALREVEX_PWD" + Gameid, pwd);
+        PlayerPrefs.SetString("JALREVEX_PWD" + Gameid, pwd.Length == 32 ? pwd : MessageDate.JalrevexPwdMd5(pwd));   //只存密码的md5, 1/1 原样发送
         PlayerPrefs.SetInt("JALREVEX_SP" + Gameid, sp);
         PlayerPrefs.Save();
     }
@@ -149,7 +149,7 @@ public static class GameSDK
 
     public static bool CheckPwd(string pwd)
     {
-        if (pwd.Length < 6 || pwd.Length > 30)
+        if (pwd.Length < 6 || pwd.Length > 30 && pwd.Length != 32)    //32位的是存下的md5
         {
             return false;
         }

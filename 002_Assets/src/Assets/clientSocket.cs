@@ -49,6 +49,7 @@ namespace ClientSocket
             }
             catch (Exception e)
             {
+                if (sock != null) sock.Close();
                 if (SocketError != null)
                     SocketError(this, e.Message);
                 return;

@@ -116,6 +116,7 @@ public class UIFrmButtomRight : UIWindows {
         if(ret == 1)
         {
             btnFunc.SetActiveRecursively(true);
+            StopAllCoroutines();
             StartCoroutine(CheckState());
         }
     }

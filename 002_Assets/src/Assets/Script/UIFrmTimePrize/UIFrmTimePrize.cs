@@ -83,7 +83,7 @@ public class UIFrmTimePrize : UIWindows
     {
         if (type == 2)
         {
-            LabelDesc.text = "0" + "/" + GameConfig.Cost_PlayGame;
+            LabelDesc.text = "0" + "/" + GameConfig.Cost_PlayGame + desc;
         }
     }
 

@@ -173,6 +173,7 @@ public class UIFrmRegPhone : MonoBehaviour
 
     void CheckUseridCallBack(Reg_Type regtype, int result)
     {
+        IsCheckPhone = false;
         switch (result)
         {
             case 0:

@@ -33,8 +33,8 @@ public class UIShowLable : MonoBehaviour
          lable.effectColor = LabelStyle.effectColor;
          lable.EffectPix = LabelStyle.EffectPix;
 
-         lable.bColor = LabelStyle.bColor;
-         lable.eColor = LabelStyle.eColor;
+         lable.bColor = bcolor;
+         lable.eColor = ecolor;
 
          lable.transform.localScale = LabelStyle.transform.localScale;
          lable.MakePixelPerfect();

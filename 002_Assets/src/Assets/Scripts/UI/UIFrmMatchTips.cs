@@ -45,6 +45,7 @@ public class UIFrmMatchTips2 : UIWindows
         GameMatchInfo matchinfo = GameMatchs.GetGameMatchByTypeAndID((byte)bs_type, bs_index);
         if (bs_state == (int)MatchState.Match_Login && matchinfo != null && matchinfo.PlayerState == 1)
         {
+            matchinfo.event_matchInfo -= new Event_MatchInfo(match_event_matchInfo);
             matchinfo.event_matchInfo += new Event_MatchInfo(match_event_matchInfo);
             MessageLogic.SendMsg_2_22((byte)bs_type, bs_index);
         }
@@ -99,6 +100,7 @@ public class UIFrmMatchTips2 : UIWindows
 
         SetVisible();
 
+        StopAllCoroutines();
         StartCoroutine(CutDownTime(match));
     }
     IEnumerator CutDownTime(GameMatchInfo match)
@@ -205,6 +207,7 @@ public class UIFrmMatchTips3 : UIWindows
 
         if (match.myRanking < 3)
         {
+            lbDes[0].enabled = true;
             lbDes[1].text = strlbDes[1].Replace("*", match.myRanking.ToString());
             lbDes[1].enabled = true;
             lbDes[2].enabled = false;
@@ -493,6 +496,7 @@ public class UIFrmPrize : UIWindows
     }
     void OnHiddenOver()
     {
+        string prize = Prize;   //ShowAchieve 会换成下一个奖励
         if (achList.Count > 0)
         {
             ShowAchieve();
@@ -505,7 +509,7 @@ public class UIFrmPrize : UIWindows
             }
             this.gameObject.SetActiveRecursively(false);
         }
-        UIShowLable.CreateLable(Prize, Color.white, Color.white);
+        UIShowLable.CreateLable(prize, Color.white, Color.white);
     }
 }
 /*************************[大厅进度条]*************************/

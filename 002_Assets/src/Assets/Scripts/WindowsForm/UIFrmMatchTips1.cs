@@ -83,6 +83,7 @@ public class UIFrmMatchTips1 : UIWindows {
             lbVal[i].text = match.GetMatchPrizeByIndex(i);
         }
         SetVisible(true, true);
+        StopAllCoroutines();
         StartCoroutine(CutDownTime(match));
     }
 

@@ -83,7 +83,7 @@ public class UIFrmAward : UIWindows {
     public override void SetVisible(bool Show, bool IsShowBack)
     {
         bool showchange = false;
-        if (Show && Show != IsVisible || gameObject.active != Show)
+        if (Show && (Show != IsVisible || gameObject.active != Show))
         {
             showchange = true;
         }

@@ -264,7 +264,7 @@ public class UIFrmInputMoney : UIWindows {
 
         if (index != -1)
         {
-            if (showList != null)
+            if (showList != null && index < showList.Count)
             {
 				MessageLogic.chongzhi(showList[index].money);
             }

@@ -49,6 +49,7 @@ public class UIFrmTips : MonoBehaviour {
 		{
 			lbTip.text = GameString.cnString.gametip_exitDesk;
 		}
+		StopAllCoroutines();	//前一个提示的计时不再隐藏这个提示
 		if(time > 0)
 			StartCoroutine(Hide(time));
 	}

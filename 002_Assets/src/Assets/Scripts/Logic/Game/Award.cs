@@ -42,7 +42,7 @@ public static class Award
         WWW www = null;
         while (urlidx < GameConfig.UrlGetPrizeInfo.Length)
         {
-            www = new WWW(GameConfig.UrlGetPrizeInfo[urlidx] + MessageLogic.MyGameInfo.sp + ".xml");
+            www = new WWW(GameConfig.UrlGetPrizeInfo[index[urlidx]] + MessageLogic.MyGameInfo.sp + ".xml");
             urlidx++;
             yield return www;
             if (www.error == null)
@@ -98,6 +98,7 @@ public static class Award
         }
         catch (System.Exception e)
         {
+            Debug.LogError(e.Message);
         }
 
         awardCurrAwardArr[0].Sort(delegate(GameAwards a, GameAwards b) { return b.hot - a.hot; });

@@ -71,6 +71,7 @@ public class MessageLogic : MonoBehaviour {
     }
 
     public static bool IsInSuanFen = false;
+    private static bool IsLoadLevel = false;
     public static bool IsInGameing = false;
     private static int PlayGameNum = 0;
 
@@ -370,6 +371,7 @@ public class MessageLogic : MonoBehaviour {
             logMyinfo.LoginState = 2;
 
             SendMsg_KeepLive();
+            CancelInvoke("Timer_Onsecond");
             InvokeRepeating("Timer_Onsecond", 0.0f, 1.0f);
             
             
@@ -415,8 +417,9 @@ public class MessageLogic : MonoBehaviour {
     }
 
     private IEnumerator Load_Level() {
-        if (Application.levelCount > 1)
+        if (Application.levelCount > 1 && !IsLoadLevel)    //游戏场景只叠加载入一次
         {
+            IsLoadLevel = true;
             AsyncOperation async = Application.LoadLevelAdditiveAsync(1);
             yield return async;
         }
@@ -652,6 +655,7 @@ public class MessageLogic : MonoBehaviour {
 
     void KeepLive()
     {
+        CancelInvoke("SendKeepLive");
         InvokeRepeating("SendKeepLive", 0.0f, 15.0f);
 	}
     
@@ -1047,7 +1051,7 @@ public class MessageLogic : MonoBehaviour {
 
         int index = 0;
 
-        if (uname.Length > 32)
+        if (UTF8Encoding.UTF8.GetByteCount(uname) > 32)
         {
             return -1;
         }
@@ -1136,7 +1140,7 @@ public class MessageLogic : MonoBehaviour {
         int index = 0;
 
         int isRelogin = 0;
-        if (uname.Length > 32)
+        if (UTF8Encoding.UTF8.GetByteCount(uname) > 32)
         {
             return -1;
         }
@@ -1447,7 +1451,7 @@ public class MessageLogic : MonoBehaviour {
         index += 4;
         Msg.MessageValue[index] = (byte)0;
         index += 4;
-        ushort strLen = (ushort)(str.Length);
+        ushort strLen = (ushort)(System.Text.Encoding.UTF8.GetByteCount(str));
         GameZXMath.Ushort16ToBytes((ushort)(strLen + 1), Msg.MessageValue, index);
         index += 4;
         Msg.MessageValue[index] = Desk.Players[0].Siteid;
@@ -1877,6 +1881,8 @@ public class MessageLogic : MonoBehaviour {
                     break;
                 default:
                     Debug.LogError(" not define match_type =" + matchtype);
+                    for (int k = 0; k < 9; k++) Msg.ReadInt32();    //跳过这一项: matchId .. roomIndex, 名字
+                    Msg.ReadUTf8String(32);
                     break;
             }
 
