@@ -1,10 +1,6 @@
 [System.Serializable]
 public partial class rampDownParticle : UnityEngine.MonoBehaviour
 {
-    public rampDownParticle(){
-        rampDownTime = 1;
-    }
-    
     public virtual void  Start ()
     {
         origMinEmission = this.particleEmitter.minEmission;
@@ -14,23 +10,19 @@ public partial class rampDownParticle : UnityEngine.MonoBehaviour
     
     public virtual void  Update ()
     {
-        if ((!((delayTime + delayPlusTime) <= 0))) {
+        if (delayTime + delayPlusTime > 0) {
             delayTime -= UnityEngine.Time.deltaTime;
         }
-        if (((!(delayTime > 0)) && (!this.particleEmitter.emit))) {
+        if (delayTime <= 0 && !this.particleEmitter.emit) {
             this.particleEmitter.emit = true;
         }
-        if ((!((delayTime + delayPlusTime) > 0))) {
-            this.particleEmitter.minEmission = (origMinEmission * rampDownTime);
-            this.particleEmitter.maxEmission = (origMaxEmission * rampDownTime);
+        if (delayTime + delayPlusTime <= 0) {
+            this.particleEmitter.minEmission = origMinEmission * rampDownTime;
+            this.particleEmitter.maxEmission = origMaxEmission * rampDownTime;
             rampDownTime -= UnityEngine.Time.deltaTime;
-            if ((rampDownTime < 0)) {
+            if (rampDownTime < 0) {
                 rampDownTime = 0;
             }
         }
-    }
-    
-    public virtual void Main()
-    {
     }
 }

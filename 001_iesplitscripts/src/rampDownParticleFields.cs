@@ -2,7 +2,7 @@ public partial class rampDownParticle
 {
     public float delayTime;
     public float delayPlusTime;
-    public float rampDownTime;
+    public float rampDownTime = 1;
     private float origMinEmission;
     private float origMaxEmission;
 }
