@@ -464,7 +464,7 @@ public static class Desk
     {
         if (event_DeskPlayerChangeInfo != null)
         {
-            event_DeskPlayerChangeInfo(p, (int)(DeskPlayerChangeType)type);
+            event_DeskPlayerChangeInfo(p, type);
         }
     }
 
@@ -546,13 +546,13 @@ public static class Desk
     {
         if (Players != null)
         {
-            byte m_SiteId = Players[0].Siteid;
+            byte site = Players[0].Siteid;
             for (byte i = 0; i < DeskPlayerNum; i++)
             {
-                if (siteid == m_SiteId)
+                if (siteid == site)
                     return i;
                 else
-                    m_SiteId = NextSite(m_SiteId);
+                    site = NextSite(site);
             }
         }
         return 255;
