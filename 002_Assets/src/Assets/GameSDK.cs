@@ -159,9 +159,8 @@ public static class GameSDK
     #region //Get Nor TimeStamp
     public static DateTime GetNoralTime(string now)
     {
-        string timstring = now;
         DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long lTime = long.Parse(timstring + "0000000");
+        long lTime = long.Parse(now + "0000000");
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime dtResult = dtStart.Add(toNow);
         return dtResult;
@@ -241,8 +240,7 @@ public static class GameSDK
             levelm *= 1.87f;
             level++;
         }
-        int i = level > 0 ? level - 1 : 0;
-        return i;
+        return level > 0 ? level - 1 : 0;
     }
     #endregion
     #region//GetLevelNameByCoin6
