@@ -497,10 +497,10 @@ public class MessageLogic : MonoBehaviour {
             {
                 if (Desk.Deskid > 0)
                 {
-                    SendMsg_3_1((byte)2, Desk.Deskid, 0);
+                    SendMsg_3_1(2, Desk.Deskid, 0);
                 }
 
-                SendMsg_2_11((byte)2, currRoomType.RoomIndex, currRoomType.RoomId, 0, 0, 0);
+                SendMsg_2_11(2, currRoomType.RoomIndex, currRoomType.RoomId, 0, 0, 0);
                 return 1;
             }
         }
@@ -1164,7 +1164,7 @@ public class MessageLogic : MonoBehaviour {
         uname = uname.ToLower();
         byte[] uname_byte = UTF8Encoding.UTF8.GetBytes(uname);
         Array.Copy(uname_byte, 0, Msg.MessageValue, index, uname_byte.Length);
-        Msg.MessageValue[index + uname_byte.Length] = (byte)0;
+        Msg.MessageValue[index + uname_byte.Length] = 0;
         index += 32;
 
         if (pwd.Length == 32) {
@@ -1445,11 +1445,11 @@ public class MessageLogic : MonoBehaviour {
         ++index;
         Msg.MessageValue[index] = (byte)frmID;
         index += 4;
-        Msg.MessageValue[index] = (byte)0;
+        Msg.MessageValue[index] = 0;
         index += 4;
-        Msg.MessageValue[index] = (byte)0;
+        Msg.MessageValue[index] = 0;
         index += 4;
-        Msg.MessageValue[index] = (byte)0;
+        Msg.MessageValue[index] = 0;
         index += 4;
         ushort strLen = (ushort)(System.Text.Encoding.UTF8.GetByteCount(str));
         GameZXMath.Ushort16ToBytes((ushort)(strLen + 1), Msg.MessageValue, index);
@@ -1458,7 +1458,7 @@ public class MessageLogic : MonoBehaviour {
         ++index;
         byte[] Utf8Str = System.Text.Encoding.UTF8.GetBytes(str);
         Array.Copy(Utf8Str, 0, Msg.MessageValue, index, Utf8Str.Length);
-        Msg.MessageValue[index + Utf8Str.Length] = (byte)0;
+        Msg.MessageValue[index + Utf8Str.Length] = 0;
         index += Utf8Str.Length;
         Msg.MessageSize = (ushort)(index);
         SendMessage(Msg);
