@@ -582,7 +582,7 @@ public class MessageLogic : MonoBehaviour {
 
     public static int Login_server_sp(string id, string pw,string nick,int sp)
     {
-        if ((m_LoginState != 0) && (m_LoginState != 100))
+        if (m_LoginState != 0 && m_LoginState != 100)
         {
             return -2;
         }
@@ -1182,7 +1182,7 @@ public class MessageLogic : MonoBehaviour {
         Msg.MessageValue[index] = (byte)Application.platform;
         ++index;
 
-        Msg.MessageSize = (ushort)(index);
+        Msg.MessageSize = (ushort)index;
         SendMessage(Msg);
         return 0;
     }
@@ -1410,7 +1410,7 @@ public class MessageLogic : MonoBehaviour {
         index += 4;
         Msg.MessageValue[index] = dijin;
         ++index;
-        Msg.MessageSize = (ushort)(index);
+        Msg.MessageSize = (ushort)index;
         SendMessage(Msg);
         return 0;
     }
@@ -1422,7 +1422,7 @@ public class MessageLogic : MonoBehaviour {
         InitMessageHead(Msg, 3, 3);
         GameZXMath.Int32ToBytes(uid, Msg.MessageValue, index);
         index += 4;
-        Msg.MessageSize = (ushort)(index);
+        Msg.MessageSize = (ushort)index;
         SendMessage(Msg);
         return 0;
     }
@@ -1451,7 +1451,7 @@ public class MessageLogic : MonoBehaviour {
         index += 4;
         Msg.MessageValue[index] = 0;
         index += 4;
-        ushort strLen = (ushort)(System.Text.Encoding.UTF8.GetByteCount(str));
+        ushort strLen = (ushort)System.Text.Encoding.UTF8.GetByteCount(str);
         GameZXMath.Ushort16ToBytes((ushort)(strLen + 1), Msg.MessageValue, index);
         index += 4;
         Msg.MessageValue[index] = Desk.Players[0].Siteid;
@@ -1460,7 +1460,7 @@ public class MessageLogic : MonoBehaviour {
         Array.Copy(Utf8Str, 0, Msg.MessageValue, index, Utf8Str.Length);
         Msg.MessageValue[index + Utf8Str.Length] = 0;
         index += Utf8Str.Length;
-        Msg.MessageSize = (ushort)(index);
+        Msg.MessageSize = (ushort)index;
         SendMessage(Msg);
         return 0;
     }
@@ -1480,7 +1480,7 @@ public class MessageLogic : MonoBehaviour {
         InitMessageHead(Msg, 100, 1);
         GameZXMath.Ushort16ToBytes(KeepLiveCount, Msg.MessageValue, index);
         index += 4;
-        Msg.MessageSize = (ushort)(index);
+        Msg.MessageSize = (ushort)index;
         SendMessage(Msg);
         KeepLiveCount++;
         return 0;
