@@ -2375,7 +2375,7 @@ public class MessageLogic : MonoBehaviour {
         {
             msgp = Desk.Players[0];
         }
-        else if (sIndex != 0 && sIndex < 4 && Desk.Players[sIndex].Uid == uid)
+        else if (sIndex != 0 && sIndex < Desk.DeskPlayerNum && Desk.Players[sIndex].Uid == uid)
         {
             msgp = Desk.Players[sIndex];
         }
@@ -2505,7 +2505,7 @@ public class MessageLogic : MonoBehaviour {
                 Desk.Players[0].Deskid = 0;
                 Desk.DeskPwd = 0;
 
-                bool[] flg = new bool[4];
+                bool[] flg = new bool[Desk.DeskPlayerNum];
                 for (int i = 0; i < flg.Length; i++)
                 {
                     flg[i] = false;
@@ -2531,8 +2531,8 @@ public class MessageLogic : MonoBehaviour {
         int index = 0;
         int copy_Size;
         Player[] mydesk = Desk.Players;
-        int[] sItemindex = new int[4];
-        bool[] itemFlg = new bool[4];
+        int[] sItemindex = new int[Desk.DeskPlayerNum];
+        bool[] itemFlg = new bool[Desk.DeskPlayerNum];
         Desk.Deskid = BitConverter.ToInt32(Msg.MessageValue, index);
         index += 4;
         Desk.BaseRate = BitConverter.ToInt32(Msg.MessageValue, index);
