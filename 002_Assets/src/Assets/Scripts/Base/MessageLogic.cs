@@ -1737,7 +1737,7 @@ public class MessageLogic : MonoBehaviour {
 
         int roomnum = Msg.ReadByte();//房间数量
 
-        for (int Rank_Info = 0; Rank_Info < roomnum; Rank_Info++)
+        for (int n = 0; n < roomnum; n++)
         {
             roomInfo = new RoomType();
 
@@ -2141,10 +2141,10 @@ public class MessageLogic : MonoBehaviour {
         int roomIndex = Msg.ReadInt32();
 
         int type = Msg.ReadInt32();
-        int num = Msg.ReadInt32();
+        int bsIndex = Msg.ReadInt32();
         int state = Msg.ReadInt32();
 
-        GameMatchInfo match_Info = GameMatchs.GetGameMatchByTypeAndID((byte)type, num);
+        GameMatchInfo match_Info = GameMatchs.GetGameMatchByTypeAndID((byte)type, bsIndex);
         if (match_Info !=null && state == 3 && match_Info.PlayerState == 1)
         {
             SendMsg_2_21(match_Info.match_type, match_Info.bsIndex, match_Info.matchId);
@@ -2165,7 +2165,7 @@ public class MessageLogic : MonoBehaviour {
 
         if (event_MatchState != null)
         {
-            event_MatchState(type, num, state);
+            event_MatchState(type, bsIndex, state);
         }
         return 0;
     }
@@ -2318,8 +2318,8 @@ public class MessageLogic : MonoBehaviour {
     private int DecodeMsg_3_10(MessageDate Msg)
     {
         int index = 0  ;
-        byte sIndex = 0;
-        int opt = 0;
+        byte siteid = 0;
+        int playerIndex = 0;
         string str = string.Empty;
         Int32 type = Msg.MessageValue[index];
         index++;
@@ -2339,20 +2339,20 @@ public class MessageLogic : MonoBehaviour {
         index += 4;
         if (type == 3)
         {
-            sIndex = Msg.MessageValue[index];
+            siteid = Msg.MessageValue[index];
             ++index;
-            opt = Desk.GetPlayerIndexBySiteId(sIndex);
+            playerIndex = Desk.GetPlayerIndexBySiteId(siteid);
         }
         str = Encoding.UTF8.GetString(Msg.MessageValue, index, Msg.MessageSize - index);
 
         if (event_Chat != null)
         {
-            event_Chat(type, type2, opt, uid, str);
+            event_Chat(type, type2, playerIndex, uid, str);
         }
 
         if (event_MoreChat != null)
         {
-            event_MoreChat(type, type2, opt, uid, critReports, str);
+            event_MoreChat(type, type2, playerIndex, uid, critReports, str);
         }
         return 0;
     }
