@@ -2327,7 +2327,7 @@ public class MessageLogic : MonoBehaviour {
         index++;
         Int32 range = Msg.MessageValue[index];
         index++;
-        Int32 uid = BitConverter.ToInt32(Msg.MessageValue, index);
+        Int32 frmId = BitConverter.ToInt32(Msg.MessageValue, index);
         index += 4;
         Int32 isVip = BitConverter.ToInt32(Msg.MessageValue, index);
         index += 4;
@@ -2347,12 +2347,12 @@ public class MessageLogic : MonoBehaviour {
 
         if (event_Chat != null)
         {
-            event_Chat(type, type2, playerIndex, uid, str);
+            event_Chat(type, type2, playerIndex, frmId, str);
         }
 
         if (event_MoreChat != null)
         {
-            event_MoreChat(type, type2, playerIndex, uid, critReports, str);
+            event_MoreChat(type, type2, playerIndex, frmId, critReports, str);
         }
         return 0;
     }
