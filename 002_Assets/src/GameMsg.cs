@@ -21,45 +21,45 @@ public class GameMsg : MonoBehaviour {
 	
 	//接收到消息
 	void DealGameMsg(MessageDate msg){
-		if(msg.MessageCmd ==(byte)MessageConst.CMD.GAME){
+		if(msg.MessageCmd ==MessageConst.CMD.GAME){
 			switch(msg.MessageSCmd){
-			case (byte)MessageConst.GAME.PlayerReady:
+			case MessageConst.GAME.PlayerReady:
 				DealMsg_4_1(msg);
 				break;
-			case (byte)MessageConst.GAME.InitPaiRule:
+			case MessageConst.GAME.InitPaiRule:
 				DealMsg_4_10(msg);
 				break;
-			case (byte)MessageConst.GAME.CallOper:
+			case MessageConst.GAME.CallOper:
 				DealMsg_4_11(msg);
 				break;
-			case (byte)MessageConst.GAME.CallResult:
+			case MessageConst.GAME.CallResult:
 				DealMsg_4_12(msg);
 				break;
-			case (byte)MessageConst.GAME.CheckPai:
+			case MessageConst.GAME.CheckPai:
 				DealMsg_4_21(msg);
 				break;
-			case (byte)MessageConst.GAME.RenzhengReq:
+			case MessageConst.GAME.RenzhengReq:
 				DealMsg_4_40(msg);
 				break;
-			case (byte)MessageConst.GAME.RenzhengResp:
+			case MessageConst.GAME.RenzhengResp:
 				DealMsg_4_41(msg);
 				break;
-			case (byte)MessageConst.GAME.PaiShow:
+			case MessageConst.GAME.PaiShow:
 				DealMsg_4_49(msg);
 				break;
-			case (byte)MessageConst.GAME.PaiResult:
+			case MessageConst.GAME.PaiResult:
 				DealMsg_4_50(msg);
 				break;
-			case (byte)MessageConst.GAME.OperDaqiang:
+			case MessageConst.GAME.OperDaqiang:
 				DealMsg_4_51(msg);
 				break;
-			case (byte)MessageConst.GAME.OperDaqiang_Resp:
+			case MessageConst.GAME.OperDaqiang_Resp:
 				DealMsg_4_52(msg);
 				break;
-			case (byte)MessageConst.GAME.Reconnect:
+			case MessageConst.GAME.Reconnect:
 				DealMsg_4_60(msg);
 				break;
-			case (byte)MessageConst.GAME.BackGameHall:
+			case MessageConst.GAME.BackGameHall:
 				DealMsg_4_100(msg);
 				break;
 			default: break;
@@ -72,10 +72,10 @@ public class GameMsg : MonoBehaviour {
 			return;
 		}
 		MessageDate msg = new MessageDate ();
-		MessageManage.InitMessageHead (msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.PlayerReady);
-		byte val = (byte)MessageConst.GAME_PROG.READY;
+		MessageManage.InitMessageHead (msg, MessageConst.CMD.GAME, MessageConst.GAME.PlayerReady);
+		byte val = MessageConst.GAME_PROG.READY;
 		if(isReady){
-			val = (byte)MessageConst.GAME_PROG.OK;
+			val = MessageConst.GAME_PROG.OK;
 		}
 		msg.WriteDate(val);
 		MessageManage.SendMessage(msg);
@@ -83,7 +83,7 @@ public class GameMsg : MonoBehaviour {
 	
 	public void SendMsg_4_10(){
 		MessageDate msg = new MessageDate ();
-		MessageManage.InitMessageHead (msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.InitPaiRule);
+		MessageManage.InitMessageHead (msg, MessageConst.CMD.GAME, MessageConst.GAME.InitPaiRule);
 		byte val = 1;
 		msg.WriteDate(val);
 		MessageManage.SendMessage(msg);
@@ -91,7 +91,7 @@ public class GameMsg : MonoBehaviour {
 	
 	public void SendMsg_4_21(PaiType tdpaitype,List<Pk> tdpai,PaiType zdpaitype,List<Pk> zdpai,PaiType wdpaitype,List<Pk> wdpai){
 		MessageDate msg = new MessageDate ();
-		MessageManage.InitMessageHead (msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.CheckPai);
+		MessageManage.InitMessageHead (msg, MessageConst.CMD.GAME, MessageConst.GAME.CheckPai);
 		msg.WriteDate((byte)tdpaitype);
 		msg.WriteDate((byte)tdpai.Count);
 		for(byte i=0;i<tdpai.Count;i++){
@@ -113,7 +113,7 @@ public class GameMsg : MonoBehaviour {
     public void SendMsg_4_40()
     {
         MessageDate msg = new MessageDate();
-        MessageManage.InitMessageHead(msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.RenzhengReq);
+        MessageManage.InitMessageHead(msg, MessageConst.CMD.GAME, MessageConst.GAME.RenzhengReq);
         byte val = 1;
         msg.WriteDate(val);
         MessageManage.SendMessage(msg);
@@ -122,7 +122,7 @@ public class GameMsg : MonoBehaviour {
     public void SendMsg_4_41(byte ret)
     {
         MessageDate msg = new MessageDate();
-        MessageManage.InitMessageHead(msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.RenzhengResp);
+        MessageManage.InitMessageHead(msg, MessageConst.CMD.GAME, MessageConst.GAME.RenzhengResp);
         msg.WriteDate(ret);
         MessageManage.SendMessage(msg);
     }
@@ -132,7 +132,7 @@ public class GameMsg : MonoBehaviour {
 			return;
 		}
 		MessageDate msg = new MessageDate ();
-		MessageManage.InitMessageHead (msg, (byte)MessageConst.CMD.GAME, (byte)MessageConst.GAME.BackGameHall);
+		MessageManage.InitMessageHead (msg, MessageConst.CMD.GAME, MessageConst.GAME.BackGameHall);
 		byte playindex = 1;
 		msg.WriteDate(playindex);
 		MessageManage.SendMessage(msg);
@@ -143,7 +143,7 @@ public class GameMsg : MonoBehaviour {
 	void DealMsg_4_1(MessageDate msg){
 		byte siteid = msg.ReadByte();
 		byte ready = msg.ReadByte();
-		byte playindex = (Desk.GetPlayerIndexBySiteId(siteid));
+		byte playindex = Desk.GetPlayerIndexBySiteId(siteid);
 		GameRun.Self.G_PlayerReady(playindex,ready);
 	}
 	
@@ -269,10 +269,10 @@ public class GameMsg : MonoBehaviour {
 	
 	void DealMsg_4_100(MessageDate msg){
 		byte isQues = msg.ReadByte();
-		if(isQues == (byte)MessageConst.BACK_GAME_HALL.Ques){
+		if(isQues == MessageConst.BACK_GAME_HALL.Ques){
 			UiSuanfen.solf.needSend4_100 = true;
 		}
-		if(isQues == (byte)MessageConst.BACK_GAME_HALL.QuesOk){
+		if(isQues == MessageConst.BACK_GAME_HALL.QuesOk){
 			GameRun.Self.G_Init();
 			if(MessageLogic.OnGameOver()==0){   //判断桌子上面的人数  必须前面的人回去了 后来的才能坐在桌子上打牌
 				UIMainOper.Self.ShowGameOper(2);   //可以匹配游戏
