@@ -133,8 +133,8 @@ public class GameMsg : MonoBehaviour {
 		}
 		MessageDate msg = new MessageDate ();
 		MessageManage.InitMessageHead (msg, MessageConst.CMD.GAME, MessageConst.GAME.BackGameHall);
-		byte playindex = 1;
-		msg.WriteDate(playindex);
+		byte val = 1;
+		msg.WriteDate(val);
 		MessageManage.SendMessage(msg);
 	}
 	
