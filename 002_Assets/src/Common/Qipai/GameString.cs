@@ -5,8 +5,7 @@ public class GameString {
 	
 	public static void Init(){
 		TextAsset xmlfile = HallResHelper.LoadTexgAsset("Chinese/gameString");
-		CNString cnString2=XMlDesSer.XmlDeserialize<CNString>(xmlfile.text);
-		cnString=cnString2;
+		cnString=XMlDesSer.XmlDeserialize<CNString>(xmlfile.text);
 	}
 
 }
