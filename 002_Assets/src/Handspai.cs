@@ -9,9 +9,9 @@ public class Handspai : PaiAres {
 	private float y_pyi = 0.005f;
 	private const float z_pyi = 0.18f;
 	
-	List<Pk>[] Allpkpai = new List<Pk>[(int)PaiAres.cnPlayerNum];
+	List<Pk>[] Allpkpai = new List<Pk>[PaiAres.cnPlayerNum];
 	Vector3[] paiPos = new Vector3[17];
-	private byte[] index = new byte[(int)PaiAres.cnPlayerNum];
+	private byte[] index = new byte[PaiAres.cnPlayerNum];
 	
 	private static Handspai handpai=null;
 	
@@ -29,7 +29,7 @@ public class Handspai : PaiAres {
 			handpai = this;
 		}
 		
-		for(int i = 0;i< (int)PaiAres.cnPlayerNum;i++){
+		for(int i = 0;i< PaiAres.cnPlayerNum;i++){
 			index[i] = 0;
 			Allpkpai[i] = new List<Pk>();
 			for(int j = 0;j < paiNum;j++){
@@ -55,7 +55,7 @@ public class Handspai : PaiAres {
 	// 初始化手牌;
 	public void Init(){
 		Setpaievent(false);
-		for(int i = 0;i < (int)PaiAres.cnPlayerNum ;i++){
+		for(int i = 0;i < PaiAres.cnPlayerNum ;i++){
 			foreach(Pk pai in Allpkpai[i]){
 				pai.Init();	
 			}
