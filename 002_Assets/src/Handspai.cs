@@ -10,7 +10,7 @@ public class Handspai : PaiAres {
 	private const float z_pyi = 0.18f;
 	
 	List<Pk>[] Allpkpai = new List<Pk>[PaiAres.cnPlayerNum];
-	Vector3[] paiPos = new Vector3[17];
+	Vector3[] paiPos = new Vector3[paiNum];
 	private byte[] index = new byte[PaiAres.cnPlayerNum];
 	
 	private static Handspai handpai=null;
