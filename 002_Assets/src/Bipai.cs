@@ -109,107 +109,107 @@ public class Bipai : PaiAres {
 	//运算最大牌
 	
 	public WinPlay Returnwhowin(){
-		WinPlay mm = new WinPlay();
-		PaiType min = PaiType.PAIX_NULL;
-		List<byte> dpaijjj = new List<byte>();
+		WinPlay winplay = new WinPlay();
+		PaiType maxtype = PaiType.PAIX_NULL;
+		List<byte> maxplay = new List<byte>();
 		
 		for(byte i=0;i<4;i++){    //天地牌大小的比较
-			if(Allplaypai[i].tdpaitype>min){
-				min = Allplaypai[i].tdpaitype;
+			if(Allplaypai[i].tdpaitype>maxtype){
+				maxtype = Allplaypai[i].tdpaitype;
 			}
 		}
 		for(byte i=0;i<4;i++){
-			if(Allplaypai[i].tdpaitype == min){
-				dpaijjj.Add(i);
+			if(Allplaypai[i].tdpaitype == maxtype){
+				maxplay.Add(i);
 			}
 		}
-		int leng = dpaijjj.Count;
+		int leng = maxplay.Count;
 		if(leng == 1){
-			mm.tdpai_winplayindex = dpaijjj[0];
+			winplay.tdpai_winplayindex = maxplay[0];
 		}else{
 			byte temp= 0;
 			for(byte i=1;i<leng;i++){
-				int xxx = PkHelp.Self.Cont_paizu(Allplaypai[dpaijjj[temp]].tdpaitype,Allplaypai[dpaijjj[temp]].tdpai,Allplaypai[dpaijjj[i]].tdpai);
-				if(xxx == 1){
+				int ret = PkHelp.Self.Cont_paizu(Allplaypai[maxplay[temp]].tdpaitype,Allplaypai[maxplay[temp]].tdpai,Allplaypai[maxplay[i]].tdpai);
+				if(ret == 1){
 					temp = temp;
-				}else if(xxx == 2){
+				}else if(ret == 2){
 					temp = i;
-				}else if(xxx == 3){
+				}else if(ret == 3){
 					temp = temp;
 				}
 			}
-            mm.tdpai_winplayindex = dpaijjj[temp];		
+            winplay.tdpai_winplayindex = maxplay[temp];		
 		}
-		dpaijjj.Clear();
+		maxplay.Clear();
 		
 		
 		
-		min = PaiType.PAIX_NULL;
+		maxtype = PaiType.PAIX_NULL;
 		for(byte i=0;i<4;i++){    //天地牌大小的比较
-			if(Allplaypai[i].zdpaitype>min){
-				min = Allplaypai[i].zdpaitype;
+			if(Allplaypai[i].zdpaitype>maxtype){
+				maxtype = Allplaypai[i].zdpaitype;
 			}
 		}
 		for(byte i=0;i<4;i++){
-			if(Allplaypai[i].zdpaitype == min){
-				dpaijjj.Add(i);
+			if(Allplaypai[i].zdpaitype == maxtype){
+				maxplay.Add(i);
 			}
 		}
-		leng = dpaijjj.Count;
+		leng = maxplay.Count;
 		if(leng == 1){
-			mm.zdpai_winplayindex = dpaijjj[0];
+			winplay.zdpai_winplayindex = maxplay[0];
 		}else{
 			byte temp= 0;
 			for(byte i=1;i<leng;i++){
-				int xxx = PkHelp.Self.Cont_paizu(Allplaypai[dpaijjj[temp]].zdpaitype,Allplaypai[dpaijjj[temp]].zdpai,Allplaypai[dpaijjj[i]].zdpai);
-				if(xxx == 1){
+				int ret = PkHelp.Self.Cont_paizu(Allplaypai[maxplay[temp]].zdpaitype,Allplaypai[maxplay[temp]].zdpai,Allplaypai[maxplay[i]].zdpai);
+				if(ret == 1){
 					temp = temp;
-				}else if(xxx == 2){
+				}else if(ret == 2){
 					temp = i;
-				}else if(xxx == 3){
+				}else if(ret == 3){
 					temp = temp;
 				}
 			}
-			mm.zdpai_winplayindex = dpaijjj[temp];		
+			winplay.zdpai_winplayindex = maxplay[temp];		
 		}
-		dpaijjj.Clear();
+		maxplay.Clear();
 		
 		
 		
 		
 		
 		
-		min = PaiType.PAIX_NULL;
+		maxtype = PaiType.PAIX_NULL;
 		for(byte i=0;i<4;i++){    //天地牌大小的比较
-			if(Allplaypai[i].wdpaitype>min){
-				min = Allplaypai[i].wdpaitype;
+			if(Allplaypai[i].wdpaitype>maxtype){
+				maxtype = Allplaypai[i].wdpaitype;
 			}
 		}
 		for(byte i=0;i<4;i++){
-			if(Allplaypai[i].wdpaitype == min){
-				dpaijjj.Add(i);
+			if(Allplaypai[i].wdpaitype == maxtype){
+				maxplay.Add(i);
 			}
 		}
-		leng = dpaijjj.Count;
+		leng = maxplay.Count;
 		if(leng == 1){
-			mm.wdpai_winplayindex = dpaijjj[0];
+			winplay.wdpai_winplayindex = maxplay[0];
 		}else{
 			byte temp= 0;
 			for(byte i=1;i<leng;i++){
-				int xxx = PkHelp.Self.Cont_paizu(Allplaypai[dpaijjj[temp]].wdpaitype,Allplaypai[dpaijjj[temp]].wdpai,Allplaypai[dpaijjj[i]].wdpai);
-				if(xxx == 1){
+				int ret = PkHelp.Self.Cont_paizu(Allplaypai[maxplay[temp]].wdpaitype,Allplaypai[maxplay[temp]].wdpai,Allplaypai[maxplay[i]].wdpai);
+				if(ret == 1){
 					temp = temp;
-				}else if(xxx == 2){
+				}else if(ret == 2){
 					temp = i;
-				}else if(xxx == 3){
+				}else if(ret == 3){
 					temp = temp;
 				}
 			}
-			mm.wdpai_winplayindex = dpaijjj[temp];		
+			winplay.wdpai_winplayindex = maxplay[temp];		
 		}
 		
-		whichwin = mm;
-		return mm;
+		whichwin = winplay;
+		return winplay;
 	}
 }
 
