@@ -59,14 +59,14 @@ public class Bipai : PaiAres {
 		int leng = Bipaijs.Count;
 		for(byte i=0;i<leng;i++){
 			SoundHelper.Self.PlaySound ("fapai", SoundType.deskSound);
-			for(byte ii=0;ii<4;ii++){
+			for(byte ii=0;ii<PaiAres.cnPlayerNum;ii++){
 				Allplaypai[ii].Showpaid(i);
 			    Allplaypai[ii].MoveTo(i,Chupaipos[ii],KeyPoint[ii],0.3f);
 			}
 			
 			yield return new WaitForSeconds(0.5f);
 			
-			for(byte ii=0;ii<4;ii++){
+			for(byte ii=0;ii<PaiAres.cnPlayerNum;ii++){
 				UIbipai.solf.Showplaypdtype(ii,i,Allplaypai[ii].Getpaitype(i));
 			}
 			
@@ -86,7 +86,7 @@ public class Bipai : PaiAres {
 			
 			yield return new WaitForSeconds(1.5f);
 			
-			for(byte ii=0;ii<4;ii++){
+			for(byte ii=0;ii<PaiAres.cnPlayerNum;ii++){
 				Allplaypai[ii].Posinit(i);  //初始化每赌牌的位置
 	             if(ii != whichwin.Returnwinindex(i)){
 					Allplaypai[ii].SetpaizuColor(i,1);
@@ -113,12 +113,12 @@ public class Bipai : PaiAres {
 		PaiType maxtype = PaiType.PAIX_NULL;
 		List<byte> maxplay = new List<byte>();
 		
-		for(byte i=0;i<4;i++){    //天地牌大小的比较
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){    //天地牌大小的比较
 			if(Allplaypai[i].tdpaitype>maxtype){
 				maxtype = Allplaypai[i].tdpaitype;
 			}
 		}
-		for(byte i=0;i<4;i++){
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){
 			if(Allplaypai[i].tdpaitype == maxtype){
 				maxplay.Add(i);
 			}
@@ -145,12 +145,12 @@ public class Bipai : PaiAres {
 		
 		
 		maxtype = PaiType.PAIX_NULL;
-		for(byte i=0;i<4;i++){    //天地牌大小的比较
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){    //天地牌大小的比较
 			if(Allplaypai[i].zdpaitype>maxtype){
 				maxtype = Allplaypai[i].zdpaitype;
 			}
 		}
-		for(byte i=0;i<4;i++){
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){
 			if(Allplaypai[i].zdpaitype == maxtype){
 				maxplay.Add(i);
 			}
@@ -180,12 +180,12 @@ public class Bipai : PaiAres {
 		
 		
 		maxtype = PaiType.PAIX_NULL;
-		for(byte i=0;i<4;i++){    //天地牌大小的比较
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){    //天地牌大小的比较
 			if(Allplaypai[i].wdpaitype>maxtype){
 				maxtype = Allplaypai[i].wdpaitype;
 			}
 		}
-		for(byte i=0;i<4;i++){
+		for(byte i=0;i<PaiAres.cnPlayerNum;i++){
 			if(Allplaypai[i].wdpaitype == maxtype){
 				maxplay.Add(i);
 			}
