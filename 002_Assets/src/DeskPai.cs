@@ -82,7 +82,7 @@ public class DeskPai : PaiAres{
 	}
 	
 	IEnumerator XipaiAnim(float time){
-		float gaptime = time/(float)deskN;
+		float gaptime = time/deskN;
 		int leng = Allpai.Count;
 		for(int i=0;i<leng;i++){
 			Allpai[i].Visible = true;
