@@ -135,9 +135,9 @@ public class NoopChuPai : MonoBehaviour
 	//查找所有
 	private void Find_Allzuh()
 	{
-		for(int a=(int)PaiType.PAIX_WUX;a>=3;--a)
+		for(int a=(int)PaiType.PAIX_WUX;a>=(int)PaiType.PAIX_LIANGD;--a)
 		{
-			for(int b=a;b>=3;--b)
+			for(int b=a;b>=(int)PaiType.PAIX_LIANGD;--b)
 			{
 				byte[,] allhanpai = new byte[5,17];
 				int[] paizu =new int[17];
@@ -281,9 +281,9 @@ public class NoopChuPai : MonoBehaviour
             {
                 if(Getpaival(hanpai[points]) < Getpaival(hanpai[i]))
                 {
-                    int ee = hanpai[points];
+                    int temp = hanpai[points];
                     hanpai[points] = hanpai[i];
-                    hanpai[i] = ee;
+                    hanpai[i] = temp;
                 } 
             }
         }
