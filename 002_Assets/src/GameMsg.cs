@@ -156,9 +156,9 @@ public class GameMsg : MonoBehaviour {
 		GameRun.Self.G_Fapai(pairule);
 	}
 	void DealMsg_4_11(MessageDate msg){
-		byte gamegold = msg.ReadByte();
+		byte opertime = msg.ReadByte();
 		UIbuttopt.solf.Show ();
-		UIDaoJiShi.solf.ShowOper (1,gamegold);
+		UIDaoJiShi.solf.ShowOper (1,opertime);
 	}
 	void DealMsg_4_12(MessageDate msg){
 		int n = msg.ReadInt32();
