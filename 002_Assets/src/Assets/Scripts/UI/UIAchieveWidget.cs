@@ -39,7 +39,7 @@ public class UIAchieveWidget : MonoBehaviour {
             }
             if (at.PrizeVal > 0)
             {
-                LabelPrize.text = at.PrizeVal + ConstString.CoinName[(int)at.PrizeType];
+                LabelPrize.text = at.PrizeVal + ConstString.CoinName[at.PrizeType];
             }
             else
             {
