@@ -85,14 +85,14 @@ public class UIFrmPlayerInfo : UIWindows
     {
         Player player = Desk.Players[0];
         int LV = GameSDK.GetVipLevelByCoin6(player.m_Coin6);
-        int LV2 = GameSDK.GetVIPLevel(player.m_Coin6) % 5 + 1;    
+        int starNum = GameSDK.GetVIPLevel(player.m_Coin6) % 5 + 1;    
         uInfo_Viplv.spriteName = "lv" + LV.ToString();
         string str = "ico0";
-        for (int i = 0; i < LV2; i++)
+        for (int i = 0; i < starNum; i++)
         {
             userLVimg[i].spriteName = str;
         }
-        for (int i = LV2; i < userLVimg.Length; i++)
+        for (int i = starNum; i < userLVimg.Length; i++)
         {
             userLVimg[i].spriteName = "ico6";
         }
