@@ -29,12 +29,12 @@ public class UIFrmMatchTips3 : UIWindows
         LabelPrize = transform.FindChild("LabelPrize").GetComponent<UILabel>();
         strJiangLi = LabelPrize.text;
 
-        GameObject obj = transform.FindChild("btnClose2").gameObject;
-        UIEventListener uel = UIEventListener.Get(obj);
+        GameObject btnClose2 = transform.FindChild("btnClose2").gameObject;
+        UIEventListener uel = UIEventListener.Get(btnClose2);
         uel.onClick = sm_Btn_click;
 
-        GameObject obj2 = transform.FindChild("btnClose").gameObject;
-        uel = UIEventListener.Get(obj2);
+        GameObject btnClose = transform.FindChild("btnClose").gameObject;
+        uel = UIEventListener.Get(btnClose);
         uel.onClick = sm_Btn2_click;
     }
     private void MessageLogic_event_MatchState(int bs_type, int bs_index, int bs_state)
