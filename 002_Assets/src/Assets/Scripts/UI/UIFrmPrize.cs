@@ -71,8 +71,7 @@ public class UIFrmPrize : UIWindows
     }
     public static void AddListAch(int type, int cointype, long coinNum)
     {
-        AchievePrize prize;
-        prize = new AchievePrize();
+        AchievePrize prize = new AchievePrize();
         prize.type = type;
         prize.coinType = cointype;
         prize.coinVal = coinNum;
@@ -83,24 +82,21 @@ public class UIFrmPrize : UIWindows
         if (achList.Count > 0)
         {
             achieve achiment = Desk.Players[0].GetAchieveByID(achList[0].type);
-            AchieveType atype;
-            atype = AchieveConfig.GetAchieveType(achiment);
-
-            achList[0].achType = atype;
+            achList[0].achType = AchieveConfig.GetAchieveType(achiment);
             ShowPanle(achList[0]);
         }
     }
-    static void ShowPanle(AchievePrize atype)
+    static void ShowPanle(AchievePrize achPrize)
     {
-        if (atype != null)
+        if (achPrize != null)
         {
-            LabelName.text = atype.achType.strName;
-            LabelDesc.text = atype.achType.strDesc2;
-            LabelPrize.text = atype.coinVal + ConstString.CoinName[atype.coinType];
+            LabelName.text = achPrize.achType.strName;
+            LabelDesc.text = achPrize.achType.strDesc2;
+            LabelPrize.text = achPrize.coinVal + ConstString.CoinName[achPrize.coinType];
 
-            Prize = "+" + atype.coinVal + ConstString.CoinName[atype.coinType];
+            Prize = "+" + achPrize.coinVal + ConstString.CoinName[achPrize.coinType];
 
-            achList.Remove(atype);
+            achList.Remove(achPrize);
             Show(true);
         }
     }
