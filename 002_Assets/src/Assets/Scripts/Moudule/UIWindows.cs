@@ -27,9 +27,9 @@ public class UIWindows:MonoBehaviour
 			
 		}
 		
-		ani = base.GetComponent<UIAniScale>();
-		panel = base.GetComponent<UIPanel>();
-		UIControl[] listc = base.GetComponentsInChildren<UIControl>();
+		ani = GetComponent<UIAniScale>();
+		panel = GetComponent<UIPanel>();
+		UIControl[] listc = GetComponentsInChildren<UIControl>();
 		for(int i =0;i<listc.Length;i++)
 		{
 			if(this.ListControl.ContainsKey(listc[i].gameObject.name))
