@@ -164,7 +164,7 @@ public class UIFrmMatch : UIWindows {
         {
             if (obj == btnMatchType[i])
             {
-                ShowMatchsByType((i + 2));
+                ShowMatchsByType(i + 2);
                 LastClickbtnMatchType = obj;
                 break;
             }
