@@ -114,7 +114,7 @@ public class UIFrmChat : UIWindows
 
     private void OnLevelSelectionChange(string str)
     {
-        if (MessageLogic.m_LoginState != 3 )
+        if (MessageLogic.m_LoginState != LogInState.LogIned)
         {
             return;
         }
@@ -130,7 +130,7 @@ public class UIFrmChat : UIWindows
 
     private void OnDuanYuSelectionChange(string duanyu)
     {
-        if (MessageLogic.m_LoginState != 3)
+        if (MessageLogic.m_LoginState != LogInState.LogIned)
         {
             return;
         }
@@ -158,7 +158,7 @@ public class UIFrmChat : UIWindows
     {
         int index = 0;
 
-        if (MessageLogic.m_LoginState != 3)
+        if (MessageLogic.m_LoginState != LogInState.LogIned)
         {
             return index;
         }
@@ -177,7 +177,7 @@ public class UIFrmChat : UIWindows
 
     public static void SendChatMsg(string str, byte type2,int range)
     {
-        if (str == string.Empty || MessageLogic.m_LoginState != 3)
+        if (str == string.Empty || MessageLogic.m_LoginState != LogInState.LogIned)
         {
             return;
         }

@@ -83,7 +83,7 @@ public class UIFrmChatBtns : UIWindows
 
     void Update()
     {
-        if (!HallConfig.UIFrmChat_Enable || MessageLogic.m_LoginState != 3 || GameSDK.IsPad())
+        if (!HallConfig.UIFrmChat_Enable || MessageLogic.m_LoginState != LogInState.LogIned || GameSDK.IsPad())
         {
             return;
         }
