@@ -119,8 +119,7 @@ public class UIFrmChat : UIWindows
             return;
         }
         int level = SendTypeChange();
-        bool flag = CheckChat(level);
-        if (!flag && level > 0)
+        if (!CheckChat(level) && level > 0)
         {
             ShowChatErrTip();
             PopupLevel.selection = PopupLevel.items[0];
@@ -163,7 +162,7 @@ public class UIFrmChat : UIWindows
             return index;
         }
 
-        for (byte selection = 0; (selection < PopupLevel.items.Count); selection = (byte)(selection + 1))
+        for (byte selection = 0; selection < PopupLevel.items.Count; selection++)
         {
             if (PopupLevel.selection == PopupLevel.items[selection])
             {
@@ -197,9 +196,9 @@ public class UIFrmChat : UIWindows
         {
             return false;
         }
-        string s1 = "[5aaec9]" + Desk.Players[0].Nick + ":[-]" + str;
+        string msg = "[5aaec9]" + Desk.Players[0].Nick + ":[-]" + str;
         byte range = (byte)SendTypeChange();
-        SendChatMsg(s1, 1, range);
+        SendChatMsg(msg, 1, range);
 
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
