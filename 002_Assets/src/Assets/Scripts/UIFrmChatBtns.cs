@@ -142,12 +142,12 @@ public class UIFrmChatBtns : UIWindows
                 int index = msg.IndexOf("[-]");
                 string str = msg.Substring(index + 3, msg.Length - (index + 3));
 
-                if (siteIndex < 4 && frmid == 0)
+                if (siteIndex < Desk.DeskPlayerNum && frmid == 0)
                 {
                     ChatBoxex.ShowChatBox(siteIndex, str);
                 }
 
-                if (type2 == 3 && siteIndex < 4)
+                if (type2 == 3 && siteIndex < Desk.DeskPlayerNum)
                 {
                     int selectionIndex = UIFrmChat.GetPopupListIndex(str);
                     if (selectionIndex >= 0)
