@@ -85,7 +85,7 @@ public class UIFrmCoinAward : UIWindows
         if (p.PlayerIndex==0) 
         switch(type) 
         { 
-            case 2: 
+            case (int)DeskPlayerChangeType.ChangeCoin2: 
                 LabelCoin6.text = p.m_Coin2.ToString(); 
                 break; 
         } 

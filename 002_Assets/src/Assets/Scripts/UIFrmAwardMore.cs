@@ -27,7 +27,7 @@ public class UIFrmAwardMore : UIWindows
         {
             return;
         }
-        if (type == 5)
+        if (type == (int)DeskPlayerChangeType.ChangeCoin5)
         {
             LabelCoin6.text = p.m_Coin5.ToString();
         }
