@@ -76,8 +76,8 @@ public class UIFrmCoinAward : UIWindows
         btnClose = trans.FindChild("btn_close").gameObject; 
         UIEventListener.Get(btnClose).onClick = btnClose_OnClick; 
         Init(); 
-        MessageLogic.event_DeskPlayerChangeInfo += new Event_Player_Change(MessageLogic_event_DeskPlayerChangeInfo); 
-        MessageLogic.event_MessageArrivaled += new Event_MessageArrivaled(MessageLogic_event_MessageArrivaled); 
+        MessageLogic.event_DeskPlayerChangeInfo += MessageLogic_event_DeskPlayerChangeInfo; 
+        MessageLogic.event_MessageArrivaled += MessageLogic_event_MessageArrivaled; 
     } 
  
     private void MessageLogic_event_DeskPlayerChangeInfo(Player p,int type) 
@@ -268,8 +268,8 @@ public class UIFrmCoinAward : UIWindows
     static public bool txtNum(string str) 
     { 
         string pattern = "^[0-9]\\d{0,10}$"; 
-        System.Text.RegularExpressions.Regex pieceRegex = new System.Text.RegularExpressions.Regex(pattern); 
-        if (pieceRegex.IsMatch(str)) 
+        System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(pattern); 
+        if (regex.IsMatch(str)) 
         { 
             return true; 
         } 
@@ -496,7 +496,7 @@ public class UIFrmCoinAward : UIWindows
                 } 
             }else if (opt == 2) 
             { 
-                LabelGetResult.text = str_LabelGetResult.Replace("*", coinval.ToString());; 
+                LabelGetResult.text = str_LabelGetResult.Replace("*", coinval.ToString()); 
                 LabelGetResult.enabled = true; 
                 InputGetCoin0.text = String.Empty; 
                 InputGetPwd.text = String.Empty; 
