@@ -42,32 +42,32 @@ public class UIFrmCreateDesk : UIWindows
     { 
         if(!IsInit) 
         { 
-            MessageLogic.event_Desk += new Event_Desk(MessageLogic_event_Desk); 
+            MessageLogic.event_Desk += MessageLogic_event_Desk; 
             btn_close = tranf.FindChild("btn_close").gameObject; 
             UIEventListener.Get(btn_close).onClick = btn_close_OnClick; 
             LabelDesc_Create = tranf.FindChild("LabelDesc").GetComponent<UILabel>(); 
             LabelDesc_Create.text = ""; 
  
-            Transform u; 
+            Transform roomTrans; 
             for(int i=0 ; i< DeskRoomNum ; i++) 
             { 
-                u= tranf.FindChild("btnRoom"+i); 
-                if (u!=null) 
+                roomTrans= tranf.FindChild("btnRoom"+i); 
+                if (roomTrans!=null) 
                 { 
-                    DeskRoomType[i] = u.gameObject; 
+                    DeskRoomType[i] = roomTrans.gameObject; 
                     UIEventListener.Get(DeskRoomType[i]).onClick = DeskRoomType_OnClick; 
  
-                    roomBack[i] = u.FindChild("back").GetComponent<UISprite>(); 
+                    roomBack[i] = roomTrans.FindChild("back").GetComponent<UISprite>(); 
  
-                    btnCreate[i] = u.FindChild("btnCreate").gameObject; 
+                    btnCreate[i] = roomTrans.FindChild("btnCreate").gameObject; 
                     UIEventListener.Get(btnCreate[i]).onClick = btnCreate_OnClick; 
  
-                    btnAdd[i] = u.FindChild("btnAdd").gameObject; 
+                    btnAdd[i] = roomTrans.FindChild("btnAdd").gameObject; 
                     UIEventListener.Get(btnAdd[i]).onClick = btnAdd_OnClick; 
  
-                    LabelDiJing[i]=u.FindChild("LabelDijing").GetComponent<UILabel>(); 
+                    LabelDiJing[i]=roomTrans.FindChild("LabelDijing").GetComponent<UILabel>(); 
  
-                    LabelDesc[i] = u.FindChild("LabelDesc").GetComponent<UILabel>(); 
+                    LabelDesc[i] = roomTrans.FindChild("LabelDesc").GetComponent<UILabel>(); 
                 } 
             } 
             IsInit = true; 
@@ -159,7 +159,7 @@ public class UIFrmCreateDesk : UIWindows
                 if(Room.RoomList[i].IsCreate) 
                 { 
                     maxAdd[i] = (maxAdd[i] % Room.RoomList[i].max_Dijing)+1; 
-                    LabelDiJing[i].text=(Room.RoomList[i].DiJin*(maxAdd[i])).ToString(); 
+                    LabelDiJing[i].text=(Room.RoomList[i].DiJin*maxAdd[i]).ToString(); 
                 } 
  
                 break; 

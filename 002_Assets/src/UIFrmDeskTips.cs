@@ -29,8 +29,7 @@ public class UIFrmDeskTips : UIWindows
         frmTrans = transform.FindChild("frmTips"); 
         currTip = frmTrans.FindChild("Label").GetComponent<UILabel>(); 
         Tip = currTip.text; 
-        MessageLogic.event_Desk += new Event_Desk(MessageLogic_event_Desk); 
-        GameObject u = transform.FindChild("frmTips").gameObject; 
+        MessageLogic.event_Desk += MessageLogic_event_Desk; 
         InvokeRepeating("ShowTips",0,updateTime); 
         MatchEnable = false;     
     } 
