@@ -132,7 +132,7 @@ public static class GameMatchs
                     GameMatchInfo gameMatch = GameMatchs.GetGameMatchByTypeAndID(Room.currRoomInfo.matchType, Room.currRoomInfo.bsIndex); 
                     if (gameMatch != null) 
                     { 
-                        gameMatch.PlayerState = 1; 
+                        gameMatch.PlayerState = (int)PlayerMatchState.Applyed; 
                         CheckReConnectMatch = true;     //恢复过一次就不再检查
                     } 
                 }
@@ -457,8 +457,8 @@ public class GameMatchInfo
     }
     public bool IsShowMatch(int nowTime)
     {
-        if (((nowTime >= applyTime) && (nowTime < btime))
-            || ((PlayerState == 1) && (nowTime <= etime)))
+        if ((nowTime >= applyTime && nowTime < btime)
+            || (PlayerState == (int)PlayerMatchState.Applyed && nowTime <= etime))
         {
             if (matchState != 5)
             {
