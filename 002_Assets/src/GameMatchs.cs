@@ -338,26 +338,25 @@ public class GameMatchInfo
     }
     public static string GetCoinNumStr(long num)
     {
-        long tnum = num;
-        if (tnum >= 100000000)
+        if (num >= 100000000)
         {
-            long ti = tnum / 100000000;
+            long ti = num / 100000000;
             return  ti + ConstString.coinScale[8];
         }
-        if (tnum >= 10000)
+        if (num >= 10000)
         {
-            long ti = tnum / 10000;
+            long ti = num / 10000;
             return ti + ConstString.coinScale[4];
         }
-        if (tnum >= 1000)
+        if (num >= 1000)
         {
-            long ti = tnum / 1000;
+            long ti = num / 1000;
             return ti + ConstString.coinScale[3];
         }
-        if (tnum > 0)
+        if (num > 0)
         {
 
-            return tnum.ToString();
+            return num.ToString();
         }
         return string.Empty;
     }
@@ -452,8 +451,7 @@ public class GameMatchInfo
     }
     public string GetMatchRuleDesc()
     {
-        string _str = this.MatchDesc; 
-        return _str;
+        return this.MatchDesc;
     }
     public bool IsShowMatch(int nowTime)
     {
