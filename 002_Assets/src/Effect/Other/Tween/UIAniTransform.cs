@@ -22,8 +22,8 @@ public class UIAniTransform : UIAniScale
         {
             if (mTrans == null) mTrans = transform;
 
-            mTrans.position = from.position * (1f - factor) + to.position * (factor);
-            mTrans.localScale = from.localScale * (1f - factor) + to.localScale * (factor);
+            mTrans.position = from.position * (1f - factor) + to.position * factor;
+            mTrans.localScale = from.localScale * (1f - factor) + to.localScale * factor;
             mTrans.rotation = Quaternion.Slerp(from.rotation, to.rotation, factor);
         }   
 	}
