@@ -327,10 +327,9 @@ public class Regest
         return 0;
     }
 
-    static string str2utf8(string str1)
+    static string str2utf8(string str)
     {
-        byte[] b = System.Text.Encoding.GetEncoding("utf-8").GetBytes(str1);//转为字节数组
-        string s = Encoding.UTF8.GetString(b);
-        return s;
+        byte[] bytes = System.Text.Encoding.GetEncoding("utf-8").GetBytes(str);//转为字节数组
+        return Encoding.UTF8.GetString(bytes);
     } 
 }
