@@ -10,14 +10,14 @@ public  class XMlDesSer
 
     public static string XmlSerialize<T>(T obj)
      {
-         string binstr = string.Empty;
+         string xmlStr = string.Empty;
          XmlSerializer xs = new XmlSerializer(typeof(T));
          using (MemoryStream mem = new MemoryStream())
          {
              xs.Serialize(mem, obj);
-             binstr = System.Text.Encoding.UTF8.GetString(mem.ToArray(),0,mem.ToArray().Length);
+             xmlStr = System.Text.Encoding.UTF8.GetString(mem.ToArray(),0,mem.ToArray().Length);
          }
-         return binstr;
+         return xmlStr;
      }
      public static T XmlDeserialize<T>(string xmlString)
      {
