@@ -67,39 +67,39 @@ public class UIFrmButtomRight : UIWindows {
             UIEventListener listener = UIEventListener.Get(btnFunc);
             listener.onClick = btnFunc_OnClick;
 
-            Transform transform = this.transform.FindChild("PanelBtns");
+            Transform panelBtns = this.transform.FindChild("PanelBtns");
 
-            btnRoom = transform.FindChild("btnRoom").gameObject;
+            btnRoom = panelBtns.FindChild("btnRoom").gameObject;
             listener = UIEventListener.Get(btnRoom);
             listener.onClick = btnRoom_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnMatch = transform.FindChild("btnMatch").gameObject;
+            btnMatch = panelBtns.FindChild("btnMatch").gameObject;
             listener = UIEventListener.Get(btnMatch);
             listener.onClick = btnMatch_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnPlayer = transform.FindChild("btnPlayer").gameObject;
+            btnPlayer = panelBtns.FindChild("btnPlayer").gameObject;
             listener = UIEventListener.Get(btnPlayer);
             listener.onClick = btnPlayer_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnSafeBox = transform.FindChild("btnSafeBox").gameObject;
+            btnSafeBox = panelBtns.FindChild("btnSafeBox").gameObject;
             listener = UIEventListener.Get(btnSafeBox);
             listener.onClick = btnSafeBox_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnRule = transform.FindChild("btnRule").gameObject;
+            btnRule = panelBtns.FindChild("btnRule").gameObject;
             listener = UIEventListener.Get(btnRule);
             listener.onClick = btnRule_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnInput = transform.FindChild("btnInput").gameObject;
+            btnInput = panelBtns.FindChild("btnInput").gameObject;
             listener = UIEventListener.Get(btnInput);
             listener.onClick = btnInput_OnClick;
             listener.onHover = IsMouseIn;
 
-            btnScore = transform.FindChild("btnScore").gameObject;
+            btnScore = panelBtns.FindChild("btnScore").gameObject;
             listener = UIEventListener.Get(btnScore);
             listener.onClick = btnScore_OnClick;
             listener.onHover = IsMouseIn;
