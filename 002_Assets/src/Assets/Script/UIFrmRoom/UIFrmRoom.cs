@@ -115,17 +115,17 @@ public class UIFrmRoom : UIWindows
 			//预留8位字节
 			for(int i=0;i<8;i++)
 				Msg.ReadByte();
-			string string1 = Msg.ReadUTf8String((int)128);
-			string string2 = Msg.ReadUTf8String((int)128);
-			string string3 = Msg.ReadUTf8String((int)128);
+			string desc1 = Msg.ReadUTf8String(128);
+			string desc2 = Msg.ReadUTf8String(128);
+			string desc3 = Msg.ReadUTf8String(128);
 			
 			int index = Room.GetIndesByRoomIndex(RoomIndex);
 			
 			if (index >= 0)
 			{
-				Room.RoomList[index].roomDesc1 = string1;
-				Room.RoomList[index].roomDesc2 = string2;
-				Room.RoomList[index].roomDesc3 = string3;
+				Room.RoomList[index].roomDesc1 = desc1;
+				Room.RoomList[index].roomDesc2 = desc2;
+				Room.RoomList[index].roomDesc3 = desc3;
                 Room.RoomList[index].max_Dijing = DiJing;
 
                 if (btnRoom != null && index < btnRoom.Length && EnterPlayer != null)
@@ -408,7 +408,7 @@ public class UIFrmRoom : UIWindows
 
     private static void ApplyEnterRoom(byte opt, int roomIndex, int roomId)
     {
-        MessageLogic.SendMsg_2_11((byte)1, (int)roomIndex, (int)roomId, (byte)0, (byte)0, (int)0);
+        MessageLogic.SendMsg_2_11(1, roomIndex, roomId, 0, 0, 0);
 
         if (!GameSDK.IsPad())
         {
@@ -423,7 +423,7 @@ public class UIFrmRoom : UIWindows
                 {
                     strType = 1;
                 }
-                MessageLogic.SendMsg_2_3((int)1, strType);
+                MessageLogic.SendMsg_2_3(1, strType);
                 Desk.Players[0].IsFull = checkWin.isChecked;
             }
         }
