@@ -27,31 +27,31 @@ public class UIFrmRoom : UIWindows
 			
 			
 			btnRoom = new UIBtnRoom[3];
-			Transform a,b = ListWindows["roomList"].transform;            
-			UIRoomGameObject = b.gameObject;
+			Transform roomTran,frmTran = ListWindows["roomList"].transform;            
+			UIRoomGameObject = frmTran.gameObject;
 			
-			RoomTip = b.FindChild("RoomTip").GetComponent<UILabel>();			
-			GameObject gobj = b.FindChild("btn_close").gameObject;
+			RoomTip = frmTran.FindChild("RoomTip").GetComponent<UILabel>();			
+			GameObject gobj = frmTran.FindChild("btn_close").gameObject;
 			UIEventListener lister = UIEventListener.Get(gobj);
 			lister.onClick = btn_close_OnClick;
 			
-			btnDeskCreate = b.FindChild("btnDeskCreate").GetComponent<UIImageButton>();
+			btnDeskCreate = frmTran.FindChild("btnDeskCreate").GetComponent<UIImageButton>();
 			lister = UIEventListener.Get(btnDeskCreate.gameObject);
 			lister.onClick = btnDeskCreate_OnClick;
 			
-			btnDeskFind = b.FindChild("btnDeskFind").GetComponent<UIImageButton>();		
+			btnDeskFind = frmTran.FindChild("btnDeskFind").GetComponent<UIImageButton>();		
 			lister = UIEventListener.Get(btnDeskFind.gameObject);
 			lister.onClick = btnDeskFind_OnClick;
 
-			checkWin = b.FindChild("CheckboxWindows").GetComponent<UICheckbox>();
+			checkWin = frmTran.FindChild("CheckboxWindows").GetComponent<UICheckbox>();
 			
-			GameObject rulego = b.FindChild("LabelRule").gameObject;
+			GameObject rulego = frmTran.FindChild("LabelRule").gameObject;
 			lister = UIEventListener.Get(rulego);
 			lister.onClick = LabelRule_OnClick;   
 			
 			for (int i = 0;i < btnFun.Length;i++) 
 			{
-				btnFun[i] = b.transform.FindChild("btn_" + i).gameObject;
+				btnFun[i] = frmTran.transform.FindChild("btn_" + i).gameObject;
 				lister = UIEventListener.Get(btnFun[i]);
 				if (i == 0) 
 				{
@@ -74,18 +74,18 @@ public class UIFrmRoom : UIWindows
 			for (int i = 0;i < 3;i++) 
 			{
 				btnRoom[i] = new UIBtnRoom ();
-                a = b.FindChild("btnRoom" + i);
-				btnRoom[i].roomImgBtn = a.GetComponent<UIImageButton>();
-				btnRoom[i].roomBoxCollider = a.GetComponent<BoxCollider>();
-				btnRoom[i].roomBackGround = a.FindChild("Background").GetComponent<UISprite>();
-				btnRoom[i].roomLable = a.FindChild("Label").GetComponent<UILabel>();
-				btnRoom[i].roomDesc = a.FindChild("LabelDesc").GetComponent<UILabel>();
-                btnRoom[i].RoomDiJin = a.FindChild("LabelRoomType").GetComponent<UILabel>();
+                roomTran = frmTran.FindChild("btnRoom" + i);
+				btnRoom[i].roomImgBtn = roomTran.GetComponent<UIImageButton>();
+				btnRoom[i].roomBoxCollider = roomTran.GetComponent<BoxCollider>();
+				btnRoom[i].roomBackGround = roomTran.FindChild("Background").GetComponent<UISprite>();
+				btnRoom[i].roomLable = roomTran.FindChild("Label").GetComponent<UILabel>();
+				btnRoom[i].roomDesc = roomTran.FindChild("LabelDesc").GetComponent<UILabel>();
+                btnRoom[i].RoomDiJin = roomTran.FindChild("LabelRoomType").GetComponent<UILabel>();
 				//图标特殊处理
-				btnRoom[i].roomImgBei = a.FindChild("img_Bei").GetComponent<UISprite>();
-				btnRoom[i].roomImgBuFengDing = a.FindChild("img_buFengDing").GetComponent<UISprite>();
+				btnRoom[i].roomImgBei = roomTran.FindChild("img_Bei").GetComponent<UISprite>();
+				btnRoom[i].roomImgBuFengDing = roomTran.FindChild("img_buFengDing").GetComponent<UISprite>();
 
-				lister = UIEventListener.Get(a.gameObject);
+				lister = UIEventListener.Get(roomTran.gameObject);
 				lister.onClick = Room_OnClick;
 				
 				if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) 
@@ -227,38 +227,38 @@ public class UIFrmRoom : UIWindows
             result = true;
             return result;
         }
-        int num = 0;
+        int btnIndex = 0;
         for (int j = 0; j < roomList.Count; j++)
         {
             if (roomList[j].RoomState >= 0)
             {
-                btnRoom[num].RoomTip = Room.GetRoomTip(EnterPlayer, roomList[j]);
+                btnRoom[btnIndex].RoomTip = Room.GetRoomTip(EnterPlayer, roomList[j]);
                 if (!Room.checkCanEnterRoom(EnterPlayer, roomList[j]))
                 {
-                    btnRoom[num].roomImgBtn.GetComponent<UIButtonScale>().enabled = false;
-                    btnRoom[num].roomImgBtn.GetComponent<UIButtonOffset>().enabled = false;
-                    btnRoom[num].roomImgBtn.target.spriteName = RoomSpriteName[3];
-                    btnRoom[num].roomImgBtn.normalSprite = RoomSpriteName[3];
-                    btnRoom[num].roomImgBtn.hoverSprite = RoomSpriteName[3];
-                    btnRoom[num].roomImgBtn.pressedSprite = RoomSpriteName[3];
-                    btnRoom[num].roomImgBtn.disEnableSprite = RoomSpriteName[3];
-                    btnRoom[num].roomBoxCollider.enabled = true;
+                    btnRoom[btnIndex].roomImgBtn.GetComponent<UIButtonScale>().enabled = false;
+                    btnRoom[btnIndex].roomImgBtn.GetComponent<UIButtonOffset>().enabled = false;
+                    btnRoom[btnIndex].roomImgBtn.target.spriteName = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomImgBtn.normalSprite = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomImgBtn.hoverSprite = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomImgBtn.pressedSprite = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomImgBtn.disEnableSprite = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomBoxCollider.enabled = true;
                 }
                 else
                 {
-                    btnRoom[num].roomImgBtn.GetComponent<UIButtonScale>().enabled = true;
-                    btnRoom[num].roomImgBtn.GetComponent<UIButtonOffset>().enabled = true;
-                    btnRoom[num].roomImgBtn.target.spriteName = RoomSpriteName[0];
-                    btnRoom[num].roomImgBtn.normalSprite = RoomSpriteName[0];
-                    btnRoom[num].roomImgBtn.hoverSprite = RoomSpriteName[1];
-                    btnRoom[num].roomImgBtn.pressedSprite = RoomSpriteName[2];
-                    btnRoom[num].roomImgBtn.disEnableSprite = RoomSpriteName[3];
-                    btnRoom[num].roomImgBtn.IsEnable = true;
-                    btnRoom[num].roomBoxCollider.enabled = true;
+                    btnRoom[btnIndex].roomImgBtn.GetComponent<UIButtonScale>().enabled = true;
+                    btnRoom[btnIndex].roomImgBtn.GetComponent<UIButtonOffset>().enabled = true;
+                    btnRoom[btnIndex].roomImgBtn.target.spriteName = RoomSpriteName[0];
+                    btnRoom[btnIndex].roomImgBtn.normalSprite = RoomSpriteName[0];
+                    btnRoom[btnIndex].roomImgBtn.hoverSprite = RoomSpriteName[1];
+                    btnRoom[btnIndex].roomImgBtn.pressedSprite = RoomSpriteName[2];
+                    btnRoom[btnIndex].roomImgBtn.disEnableSprite = RoomSpriteName[3];
+                    btnRoom[btnIndex].roomImgBtn.IsEnable = true;
+                    btnRoom[btnIndex].roomBoxCollider.enabled = true;
                     result = false;
                 }
-                num++;
-                if (num == btnRoom.Length)
+                btnIndex++;
+                if (btnIndex == btnRoom.Length)
                 {
                     break;
                 }
@@ -268,10 +268,10 @@ public class UIFrmRoom : UIWindows
         return result;
     }
 
-	private static void SetBtn_DiBaoState (bool boo)
+	private static void SetBtn_DiBaoState (bool noRoomOpen)
 	{
-		RoomTip.enabled = boo;
-		if (boo) 
+		RoomTip.enabled = noRoomOpen;
+		if (noRoomOpen) 
 		{			
 			if (MessageLogic.IsTryPlayer ())
 			{
@@ -357,14 +357,14 @@ public class UIFrmRoom : UIWindows
 			btnFun[1].SetActiveRecursively(false);
 			btnFun[2].SetActiveRecursively(false);
             btnFun[3].SetActiveRecursively(false);
-			bool boo2 = CheckShowCreateDesk ();
+			bool canCreate = CheckShowCreateDesk ();
 			btnDeskCreate.gameObject.SetActiveRecursively(true);
-			btnDeskCreate.IsEnable = boo2;
-			btnDeskCreate.GetComponent<BoxCollider>().enabled = boo2;
+			btnDeskCreate.IsEnable = canCreate;
+			btnDeskCreate.GetComponent<BoxCollider>().enabled = canCreate;
 			btnDeskFind.gameObject.SetActiveRecursively(true);
-			btnDeskFind.IsEnable = boo2;
+			btnDeskFind.IsEnable = canCreate;
 			
-			btnDeskFind.GetComponent<BoxCollider>().enabled = boo2;
+			btnDeskFind.GetComponent<BoxCollider>().enabled = canCreate;
 			
 		}	
 	}
