@@ -28,22 +28,22 @@ public class UIFrmSafeBox : UIWindows
 
             MessageLogic.event_InputMoney += new Event_InputMoney(MessageLogic_event_InputMoney);
           
-		    PanelInputPwd = base.transform.FindChild("PanelInputPwd").gameObject;
+		    PanelInputPwd = transform.FindChild("PanelInputPwd").gameObject;
             panels.Add(PanelInputPwd);
-		    PanelSaveMoney = base.transform.FindChild("PanelSaveMoney").gameObject;
+		    PanelSaveMoney = transform.FindChild("PanelSaveMoney").gameObject;
             panels.Add(PanelSaveMoney);
-		    PanelTakeMoney = base.transform.FindChild("PanelTakeMoney").gameObject;
+		    PanelTakeMoney = transform.FindChild("PanelTakeMoney").gameObject;
             panels.Add(PanelTakeMoney);
-		    PanelChangePwd = base.transform.FindChild("PanelChangePwd").gameObject;
+		    PanelChangePwd = transform.FindChild("PanelChangePwd").gameObject;
             panels.Add(PanelChangePwd);
 		    
             for (int i = 0;i < Checkbox.Length;i ++)
             {
-			    Checkbox[i] = base.transform.FindChild("checkBox" + (i + 1).ToString()).GetComponent<BoxCollider>();
+			    Checkbox[i] = transform.FindChild("checkBox" + (i + 1).ToString()).GetComponent<BoxCollider>();
 			    Checkbox[i].GetComponent<UICheckbox>().eventReceiver = gameObject;
 			    Checkbox[i].GetComponent<UICheckbox>().functionName = "Checkbox" + (i + 1).ToString() + "OnCheck";
             }
-		    GameObject btnClose = base.transform.FindChild("btn_close").gameObject;
+		    GameObject btnClose = transform.FindChild("btn_close").gameObject;
 		    UIEventListener lister = UIEventListener.Get(btnClose);
 		    lister.onClick = btn_close_OnClick;
 

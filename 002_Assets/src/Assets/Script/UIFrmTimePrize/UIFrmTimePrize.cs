@@ -31,15 +31,15 @@ public class UIFrmTimePrize : UIWindows
             }
         }
         MessageLogic.event_ClearGame += new Event_Function(MessageLogic_event_ClearGame);
-        btn = base.transform.FindChild("btn").GetComponent<UIImageButton>();
+        btn = transform.FindChild("btn").GetComponent<UIImageButton>();
         btn.IsEnable = false;
         btn.GetComponent<BoxCollider>().enabled = false;
         Tween = btn.transform.GetComponent<TweenScale>();
         Tween.enabled = false;
-        LabelDesc = base.transform.FindChild("Label").GetComponent<UILabel>();
+        LabelDesc = transform.FindChild("Label").GetComponent<UILabel>();
         desc = LabelDesc.text;
         LabelDesc.text = string.Empty;
-        LabelMoney = base.transform.FindChild("LabelMoney").GetComponent<UILabel>();
+        LabelMoney = transform.FindChild("LabelMoney").GetComponent<UILabel>();
         LabelMoney.text = string.Empty;
         LabelMoney.enabled = false;
         UIEventListener.Get(btn.gameObject).onClick = btn_OnClick;
