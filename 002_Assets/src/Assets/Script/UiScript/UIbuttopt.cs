@@ -94,16 +94,16 @@ public class UIbuttopt : MonoBehaviour {
     void Seybuttevent(byte buttindex,bool iskedian)
     {
         Collider col=butt[buttindex].GetComponent<Collider>();
-        UISlicedSprite back = butt[buttindex].FindChild("Background").GetComponent<UISlicedSprite>();
+        UISlicedSprite background = butt[buttindex].FindChild("Background").GetComponent<UISlicedSprite>();
         if (iskedian)
         {
             col.enabled=true;
-            back.color=new Color32(255, 255,255, 255);
+            background.color=new Color32(255, 255,255, 255);
         }
         else
         {
             col.enabled=false;
-            back.color=new Color32(255, 255, 255, 80);
+            background.color=new Color32(255, 255, 255, 80);
         }
     }
 
@@ -344,8 +344,7 @@ public class UIbuttopt : MonoBehaviour {
     {
         if (!isanim)
         {
-            UILabel l = tishi.FindChild("Label").GetComponent<UILabel>();
-            StartCoroutine(tishianim(l, 0.4f, 0.6f));
+            StartCoroutine(tishianim(tishi.FindChild("Label").GetComponent<UILabel>(), 0.4f, 0.6f));
             isanim = true;
         }
     }
@@ -359,9 +358,9 @@ public class UIbuttopt : MonoBehaviour {
         {
             val = Time.time - bTime;
             smoothval = val / time;
-            byte ll = (byte)Mathf.Lerp(0, 255, smoothval);
-            label.bColor = new Color32((byte)(label.bColor.r * 255), (byte)(label.bColor.g * 255), (byte)(label.bColor.b * 255), ll);
-            label.eColor = new Color32((byte)(label.eColor.r * 255), (byte)(label.eColor.g * 255), (byte)(label.eColor.b * 255), ll);
+            byte alpha = (byte)Mathf.Lerp(0, 255, smoothval);
+            label.bColor = new Color32((byte)(label.bColor.r * 255), (byte)(label.bColor.g * 255), (byte)(label.bColor.b * 255), alpha);
+            label.eColor = new Color32((byte)(label.eColor.r * 255), (byte)(label.eColor.g * 255), (byte)(label.eColor.b * 255), alpha);
             yield return 2; //在下一帧执行代码
         }
         yield return new WaitForSeconds(waittime);
@@ -372,9 +371,9 @@ public class UIbuttopt : MonoBehaviour {
         {
             val = Time.time - bTime;
             smoothval = val / time;
-            byte ll = (byte)Mathf.Lerp(255, 0, smoothval);
-            label.bColor = new Color32((byte)(label.bColor.r * 255), (byte)(label.bColor.g * 255), (byte)(label.bColor.b * 255), ll);
-            label.eColor = new Color32((byte)(label.eColor.r * 255), (byte)(label.eColor.g * 255), (byte)(label.eColor.b * 255), ll);
+            byte alpha = (byte)Mathf.Lerp(255, 0, smoothval);
+            label.bColor = new Color32((byte)(label.bColor.r * 255), (byte)(label.bColor.g * 255), (byte)(label.bColor.b * 255), alpha);
+            label.eColor = new Color32((byte)(label.eColor.r * 255), (byte)(label.eColor.g * 255), (byte)(label.eColor.b * 255), alpha);
             yield return 2; //在下一帧执行代码
         }
         isanim = false;
