@@ -46,7 +46,7 @@ public class GameRun : MonoBehaviour
         playerDeskpai = transform.GetComponent<DeskPai>();
         Pk.paiClick       += new paiEvent(pk_Mouse_Click);
         Pk.paiMouseIn     += new paiEvent(pk_MouseIn);
-        Pk.paiMouseOut    += new paiEvent(pk_MouseOver);
+        Pk.paiMouseOut    += new paiEvent(pk_MouseOut);
         MessageLogic.event_DecodeMsg_2_11 += MessageLogic_event_DecodeMsg_2_11;
 
         MessageLogic.event_Desk                 += MessageLogic_event_Desk;
@@ -94,7 +94,7 @@ public class GameRun : MonoBehaviour
                 break;
             //加载算分界面
             case 4:
-                if (CurrGameState != 3 &&(!issuanfen))
+                if (CurrGameState != 3 && !issuanfen)
                 {
                     UIMainOper.Self.ShowGameOper(UIStatus.Ready);
                     if (Desk.DeskPwd == 0)
@@ -173,7 +173,7 @@ public class GameRun : MonoBehaviour
 
     }
     //鼠标没有移动到那个牌上
-    void pk_MouseOver(Pk pk)
+    void pk_MouseOut(Pk pk)
     {
 
     }
