@@ -180,7 +180,7 @@ public class UIdaQiang : MonoBehaviour
 
     void Initjiaodu()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < PaiAres.cnPlayerNum; i++)
         {
             fanpao[i].localRotation = Quaternion.Euler(0, 0, 0);
 
