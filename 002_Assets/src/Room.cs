@@ -143,7 +143,7 @@ public static class Room
     public static void Clear()
     {
         Room.RoomList.Clear();
-        Room.currRoomInfo = new CurrRoomInfo(); ;
+        Room.currRoomInfo = new CurrRoomInfo();
     }
     public static string GetRoomTip(Player p, RoomType room)
     {
