@@ -38,7 +38,7 @@ public class UIMainOper : MonoBehaviour {
 
     public void ShowGameOper(byte type)
     {
-        if (MessageLogic.m_LoginState == 3)
+        if (MessageLogic.m_LoginState == LogInState.LogIned)
         {
             if (type == 1)
             {
@@ -93,7 +93,7 @@ public class UIMainOper : MonoBehaviour {
 
 	void sm_Begin_Click()
 	{
-        if (MessageLogic.m_LoginState == 3)
+        if (MessageLogic.m_LoginState == LogInState.LogIned)
         {
             if (Desk.Players[0].State == PlayerState.DESK_WATCH)
             {
@@ -115,7 +115,7 @@ public class UIMainOper : MonoBehaviour {
 
     void sm_Ready_Click()
     {
-        if (MessageLogic.m_LoginState == 3)
+        if (MessageLogic.m_LoginState == LogInState.LogIned)
         {
             if (Desk.Players[0].State == PlayerState.DESK_WATCH)
             {
@@ -131,7 +131,7 @@ public class UIMainOper : MonoBehaviour {
 	
 	void sm_Leave_Click()
 	{
-        if (MessageLogic.m_LoginState == 3)
+        if (MessageLogic.m_LoginState == LogInState.LogIned)
         {
             if (Desk.Players[0].State != PlayerState.DESK_WATCH)
             {
