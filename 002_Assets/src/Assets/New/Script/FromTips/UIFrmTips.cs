@@ -28,11 +28,11 @@ public class UIFrmTips : MonoBehaviour {
 	public void ShowTip(int type,float time)
 	{
 		this.gameObject.SetActiveRecursively(true);
-        if (type == 1)
+        if (type == TipsIndex.GameEndTip)
         {
             lbTip.text = GameString.cnString.Tp_paidui;
         }
-		else if(type == 2)
+		else if(type == TipsIndex.GameReadyTip)
 		{
             if (lbTip == null)
                 Debug.Log("meizd label");
@@ -40,12 +40,12 @@ public class UIFrmTips : MonoBehaviour {
                 Debug.Log("meizd Tp_likai");
 			lbTip.text = GameString.cnString.Tp_likai;
 		}
-		else if(type == 3)
+		else if(type == TipsIndex.CurrGameStartTip)
 		{
 			lbTip.text = GameString.cnString.Tp_wait;
 		}
 		
-		if (type == 4)
+		if (type == TipsIndex.EndgameReadyTip)
 		{
 			lbTip.text = GameString.cnString.gametip_exitDesk;
 		}
