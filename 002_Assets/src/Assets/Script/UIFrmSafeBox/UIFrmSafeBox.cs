@@ -113,13 +113,13 @@ public class UIFrmSafeBox : UIWindows
         }
         
     }
-    public static void setCheckEnable(bool boo)
+    public static void setCheckEnable(bool enable)
     {
         for (int i = 0; i < Checkbox.Length; i++)
         {
             if (Checkbox[i] != null)
             {
-                Checkbox[i].enabled = boo;
+                Checkbox[i].enabled = enable;
             }
         }
     }
