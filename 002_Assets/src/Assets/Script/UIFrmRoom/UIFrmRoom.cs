@@ -51,7 +51,7 @@ public class UIFrmRoom : UIWindows
 			
 			for (int i = 0;i < btnFun.Length;i++) 
 			{
-				btnFun[i] = frmTran.transform.FindChild("btn_" + i).gameObject;
+				btnFun[i] = frmTran.FindChild("btn_" + i).gameObject;
 				lister = UIEventListener.Get(btnFun[i]);
 				if (i == 0) 
 				{
