@@ -275,7 +275,7 @@ public class GameMsg : MonoBehaviour {
 		if(isQues == MessageConst.BACK_GAME_HALL.QuesOk){
 			GameRun.Self.G_Init();
 			if(MessageLogic.OnGameOver()==0){   //判断桌子上面的人数  必须前面的人回去了 后来的才能坐在桌子上打牌
-				UIMainOper.Self.ShowGameOper(2);   //可以匹配游戏
+				UIMainOper.Self.ShowGameOper(UIStatus.Ready);   //可以匹配游戏
 			}
 		}
 	}

@@ -271,7 +271,7 @@ public class MessageLogic : MonoBehaviour {
     {
         socket_Close_Type = 1;
 
-        if (m_LoginState == 3)
+        if (m_LoginState == LogInState.LogIned)
         {
             socket_Close_Type = 2;
         }
@@ -367,7 +367,7 @@ public class MessageLogic : MonoBehaviour {
 
         if (ret == 1)
         {
-            m_LoginState = 3;
+            m_LoginState = LogInState.LogIned;
             logMyinfo.LoginState = 2;
 
             SendMsg_KeepLive();
